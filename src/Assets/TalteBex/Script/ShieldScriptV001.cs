@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ShieldScriptV001 : MonoBehaviour
+{
+
+	void Start ()
+    {
+	
+	}
+	
+	void Update ()
+    {
+	
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class SpawnLiberyV001 : MonoBehaviour {
+	public SpawnStruct[] spawnStruct;
+}

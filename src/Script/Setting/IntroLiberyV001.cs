@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class IntroLiberyV001 : MonoBehaviour {
+	public Sprite[] allProfile;
+	public Sprite[] allBossProfile;
+}
