@@ -7,6 +7,11 @@ public class NotificationControlV001 : MonoBehaviour {
 
 	public delegate void ActionCallback();
 
+	public static class NotifyType {
+		public const int MESSAGE_NETWORK_CONNECT_FAIL = 1;
+		public const int MESSAGE_NETWORK_CONNECT_FAIL_DATA = 11;
+	}
+
 	public ArcherParseHTTPRequest archerParse;
 	public NetworkControllerV001 networkController;
 	public Allavia_FacebookManagerV001 faceManager;

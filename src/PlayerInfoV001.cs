@@ -90,6 +90,7 @@ public class PlayerInfoV001 : MonoBehaviour {
 		itemImport.Initialization();
 
 		onInventoryNow.Clear ();
+		allcardStatus = new CardStruct();
 
 		for (int i = 0; i < haveCard.Length; i++) {
 			if (haveCard [i] > 0) {

@@ -20,6 +20,7 @@ public class ArcherParseHTTPRequest : MonoBehaviour {
 	private static ArcherParseHTTPRequest _instance;
 	public string parseApplicationID;
 	public string parseRestAPIKey;
+	public string serverURL = "https://api.parse.com/1/functions/";
 	public PlayerInfoV001 playerInfo;
 
 
@@ -127,7 +128,7 @@ public class ArcherParseHTTPRequest : MonoBehaviour {
 	
 	private void RequestFunction(string function, JSONObject data, Action<bool, string> callback){
 		
-		HttpWebRequest web = (HttpWebRequest)HttpWebRequest.Create("https://api.parse.com/1/functions/" + function);
+		HttpWebRequest web = (HttpWebRequest)HttpWebRequest.Create(serverURL + function);
 		string sendValue = data.ToString();
 		byte[] bytes = System.Text.Encoding.ASCII.GetBytes (sendValue);
 		
@@ -178,7 +179,7 @@ public class ArcherParseHTTPRequest : MonoBehaviour {
 	}
 	
 	private System.Collections.IEnumerator ThisMyRequestFunction(string function, JSONObject data, Action<bool, string> callback){
-		HttpWebRequest web = (HttpWebRequest)HttpWebRequest.Create("https://api.parse.com/1/functions/" + function);
+		HttpWebRequest web = (HttpWebRequest)HttpWebRequest.Create(serverURL + function);
 		string sendValue = data.ToString();
 		byte[] bytes = System.Text.Encoding.ASCII.GetBytes (sendValue);
 		

@@ -9,6 +9,7 @@ public class CheckInternetV001 : MonoBehaviour {
 	Stream stream;
 
 	public static GameObject notification;
+	public string probeURL = "http://connectivity-check.example/";
 	private static CheckInternetV001 _instance = null;
 	
 	public static void Log(string _text){ Debug.Log(_text); }
@@ -41,7 +42,7 @@ public class CheckInternetV001 : MonoBehaviour {
 		{
 			
 			client = new WebClient();
-			stream = client.OpenRead("http://connectivity-check.example/");
+			stream = client.OpenRead(probeURL);
 			return true;
 		}
 		catch

@@ -17,7 +17,7 @@ public class MainMenuControllerV001 : MonoBehaviour {
   public Allavia_FacebookManagerV001 faceManeger;
   public GameObject notification;
   public NotificationControlV001 notificationControl;
-  PlayerInfoV001 playerInfo;
+  public PlayerInfoV001 playerInfo;
   public MyInventoryV001 inventory;
   public GameObject loadInGame;
 

@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Unity's part: starts the Parse stand-in, builds the scenes in code and runs frames on typed commands.
+public static class Program
+{
+	public static string FbId = "100001", FbName = "Player One";
+
+	public static void Main(string[] args)
+	{
+		string dataDir = "data";
+		for (int i = 0; i + 1 < args.Length; i++)
+		{
+			if (args[i] == "--data") dataDir = args[i + 1];
+			else if (args[i] == "--fb-id") FbId = args[i + 1];
+			else if (args[i] == "--fb-name") FbName = args[i + 1];
+		}
+		Start(dataDir);
+		string line;
+		while ((line = Console.In.ReadLine()) != null && Execute(line, Console.Out)) { }
+		ParseStandIn.ParseServer.Stop();
+	}
+
+	public static void Start(string dataDir)
+	{
+		UnityHost.Reset();
+		Directory.CreateDirectory(dataDir);
+		UnityHost.DataPath = Path.GetFullPath(dataDir);
+		FB.ProfileId = FbId;
+		FB.ProfileName = FbName;
+		ParseStandIn.ParseServer.Start();
+		GameAssets.Register();
+		UnityHost.RegisterScene(0, MainMenuScene.Build);
+		UnityHost.RegisterScene(1, GameplayScene.Build);
+		UnityHost.RegisterScene(2, LoadingScene.Build);
+		UnityHost.LoadScene(0);
+	}
+
+	public static bool Execute(string line, TextWriter output)
+	{
+		int hash = line.IndexOf('#');
+		if (hash >= 0) line = line.Substring(0, hash);
+		string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0) return !UnityHost.QuitRequested;
+		switch (w[0])
+		{
+			case "frames":
+				for (int i = int.Parse(w[1]); i > 0 && !UnityHost.QuitRequested; i--) UnityHost.Frame();
+				break;
+			case "click":
+				string name = line.Trim().Substring(5).Trim();
+				Button button = UnityHost.Objects.Where(go => go.name == name && go.activeInHierarchy)
+					.Select(go => go.GetComponent<Button>()).LastOrDefault(b => b != null && b.enabled);
+				if (button == null) output.WriteLine("error: no active button named " + name);
+				else button.onClick.Invoke();
+				break;
+			case "touch": UnityHost.TouchDown(int.Parse(w[1]), float.Parse(w[2]), float.Parse(w[3])); break;
+			case "move": UnityHost.TouchMove(int.Parse(w[1]), float.Parse(w[2]), float.Parse(w[3])); break;
+			case "release": UnityHost.TouchUp(int.Parse(w[1])); break;
+			case "key": UnityHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
+			case "texts":
+				foreach (GameObject go in UnityHost.Objects.Where(go => go.activeInHierarchy))
+				{
+					Text text = go.GetComponent<Text>();
+					if (text != null && text.enabled) output.WriteLine(go.name + ": " + (text.text ?? "").Replace("\n", "\\n"));
+				}
+				break;
+			case "scene": UnityHost.LoadScene(int.Parse(w[1])); break;
+			case "quit": return false;
+			default: output.WriteLine("error: unknown command " + w[0]); break;
+		}
+		return !UnityHost.QuitRequested;
+	}
+}

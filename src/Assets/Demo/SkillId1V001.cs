@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class SkillId1V001 : MonoBehaviour {
+	public StatusAliments statusAliment = StatusAliments.Poison;
+}

@@ -1,0 +1,6 @@
+public enum ePopupType
+{
+	CONFIRM,
+	ePopupTypeConfirmed = CONFIRM,
+	ePopupTypeOK
+}

@@ -1,0 +1,9 @@
+namespace TalteBex
+{
+	public enum Result
+	{
+		None = 0,
+		Success,
+		Fail
+	}
+}

@@ -1,0 +1,6 @@
+public enum MainMenuState
+{
+	FadeIn,
+	Play,
+	FadeOut
+}

@@ -1,0 +1,7 @@
+public enum GameMode
+{
+	Classic,
+	StoryMode = Classic,
+	Endless,
+	Tutorial
+}

@@ -1,0 +1,6 @@
+public enum GameResult
+{
+	None = 0,
+	Win,
+	Lose
+}

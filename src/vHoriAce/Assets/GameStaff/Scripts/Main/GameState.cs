@@ -1,0 +1,14 @@
+public enum GameState
+{
+	Check,
+	Intro,
+	ToPlay,
+	Play,
+	Pause,
+	Move,
+	Victory,
+	Ads,
+	Result,
+	Finish,
+	ShowTutorial
+}

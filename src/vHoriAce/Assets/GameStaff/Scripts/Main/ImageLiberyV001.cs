@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ImageLiberyV001 : MonoBehaviour {
+	public Sprite[] sprite;
+}
