@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class DragRotateControllerV001 : MonoBehaviour {
 	public DragRotateInputV001 dragRotateInput;
-	public float speed;
 
 	Vector3 startAngles;
 
@@ -11,11 +10,14 @@ public class DragRotateControllerV001 : MonoBehaviour {
 	}
 
 	void Update () {
-		Quaternion turn = Quaternion.Euler(startAngles.x, startAngles.y, startAngles.z - dragRotateInput.GetAngle);
-		transform.rotation = Quaternion.Lerp(transform.rotation, turn, speed * Time.deltaTime);
+		if (dragRotateInput.GetDrag) {
+			transform.rotation = Quaternion.Euler(startAngles.x, startAngles.y, startAngles.z - dragRotateInput.GetAngle);
+		}
 	}
 
 	public void ReStart () {
-		transform.rotation = Quaternion.Euler(startAngles);
+		if (!dragRotateInput.GetDrag) {
+			transform.rotation = Quaternion.Euler(startAngles);
+		}
 	}
 }

@@ -11,6 +11,10 @@ public class DragRotateInputV001 : MonoBehaviour {
 	bool drag;
 	float angle;
 
+	public bool GetDrag {
+		get { return drag; }
+	}
+
 	public float GetAngle {
 		get { return angle; }
 	}
@@ -23,6 +27,7 @@ public class DragRotateInputV001 : MonoBehaviour {
 
 	public void CalculateOnStart () {
 		drag = true;
+		angle = 0;
 	}
 
 	public void CalculateOnEnd () {
@@ -30,6 +35,6 @@ public class DragRotateInputV001 : MonoBehaviour {
 	}
 
 	public void Reset () {
-		angle = 0;
+		beginTouchPos = dragTouchPos;
 	}
 }

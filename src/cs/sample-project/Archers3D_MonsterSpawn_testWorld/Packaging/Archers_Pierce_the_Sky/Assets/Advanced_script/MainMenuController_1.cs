@@ -95,6 +95,7 @@ public class MainMenuControllerV001 : MonoBehaviour {
     {
       if (load == 0)
       {
+        SystemSetingV001.Load();
         networkController.query.Add("CreateArcherGuest");
         networkController.query.Add("CheckVersion");
         networkController.query.Add("LoadArcherGuest");
