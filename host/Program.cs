@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -39,6 +41,15 @@ public static class Program
 		UnityHost.LoadScene(0);
 	}
 
+	// one frame; while the game waits for the server, frames take their real 1/30 s so that answers arrive as on a device
+	public static void Frame()
+	{
+		long start = Stopwatch.GetTimestamp();
+		UnityHost.Frame();
+		if (NetworkControllerV001.instance != null && NetworkControllerV001.instance.Nowloading())
+			Thread.Sleep(Math.Max(0, 33 - (int)Stopwatch.GetElapsedTime(start).TotalMilliseconds));
+	}
+
 	public static bool Execute(string line, TextWriter output)
 	{
 		int hash = line.IndexOf('#');
@@ -48,7 +59,7 @@ public static class Program
 		switch (w[0])
 		{
 			case "frames":
-				for (int i = int.Parse(w[1]); i > 0 && !UnityHost.QuitRequested; i--) UnityHost.Frame();
+				for (int i = int.Parse(w[1]); i > 0 && !UnityHost.QuitRequested; i--) Frame();
 				break;
 			case "click":
 				string name = line.Trim().Substring(5).Trim();

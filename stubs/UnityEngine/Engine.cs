@@ -273,14 +273,20 @@ namespace UnityEngine
 			foreach (var c in go.components.ToArray()) if (c.awoken && !c.destroyed) Send(c, "OnTriggerEnter", other);
 		}
 
+		static void RunStarts()
+		{
+			foreach (var mb in Behaviours()) if (mb.on && !mb.started && !mb.destroyed) { mb.started = true; Send(mb, "Start"); }
+		}
+
 		internal static void Frame()
 		{
 			if (pendingScene >= 0) LoadScene(pendingScene);
 			Input.BeginFrame();
-			foreach (var mb in Behaviours()) if (mb.on && !mb.started && !mb.destroyed) { mb.started = true; Send(mb, "Start"); }
+			RunStarts();
 			foreach (var mb in Behaviours()) if (mb.on && mb.started && !mb.destroyed) Send(mb, "Update");
 			StepCoroutines(false);
 			foreach (var mb in Behaviours()) if (mb.on && mb.started && !mb.destroyed) Send(mb, "LateUpdate");
+			RunStarts();
 			CheckTriggers();
 			StepCoroutines(true);
 			ProcessDestroys();
