@@ -52,7 +52,7 @@ public static class MainMenuScene
 		fadeBG.color = new Color(0, 0, 0, 0);
 		Txt("VersionText", canvas, 560, -340).gameObject.AddComponent<ShowVersionV001>();
 
-		// main menu controller: 0 title, 1 main screen, 2 stage select, 3 leaving for a stage, 4 endless, 5 menu tutorial, 6 leaderboard
+		// main menu controller: 0 main screen, 1 mode select, 2 stage select, 3 leaving for a stage, 4 endless, 5 menu tutorial, 6 leaderboard
 		GameObject mainMenuObject = new GameObject("MainMenu");
 		MainMenuControllerV001 mainMenu = mainMenuObject.AddComponent<MainMenuControllerV001>();
 		MainMenuLiberyV001 mainLibery = mainMenuObject.AddComponent<MainMenuLiberyV001>();
@@ -67,14 +67,7 @@ public static class MainMenuScene
 		shopMenu.speedSet = Speed;
 		shopMenu.limitScreen = Limit;
 
-		// 0 title
-		RectTransform titleLogo = Panel("TitleLogo", canvas, -300, 100);
-		titleLogo.gameObject.AddComponent<Image>();
-		RectTransform startButton = Btn("StartButton", canvas, 300, -150, () => mainMenu.SetTo(1), () => checkTutorial.CheckTutorial()).GetComponent<RectTransform>();
-		startButton.gameObject.AddComponent<MyRectLocalPosV001>();
-		Bouncy(startButton);
-
-		// 1 main screen
+		// 0 main screen
 		RectTransform subPanel = Panel("SubmenuPanel", canvas, -300, -50);
 		Mainmenu_Submenu submenu = subPanel.gameObject.AddComponent<Mainmenu_Submenu>();
 		string[] subNames = { "Character", "Status", "Skill", "Card" };
@@ -89,10 +82,10 @@ public static class MainMenuScene
 		global::Build.Set(submenu, "submenu", subPanels);
 		Btn("BuyBookButton", subPanels[1].transform, 0, 0, () => book.CheckGold());
 		RectTransform menuButtons = Panel("MenuButtons", canvas, 400, -50);
-		Bouncy(Btn("PlayButton", menuButtons, 0, 150, () => stageSelect.ClassicMode(), () => stageSelect.ToBattle()).GetComponent<RectTransform>());
-		Btn("EndlessButton", menuButtons, 0, 50, () => stageSelect.EndlessMode(), () => stageSelect.ToBattle());
-		Btn("ShopButton", menuButtons, 0, -50, () => shopMenu.SetTo(1));
-		Btn("LeaderboardButton", menuButtons, 0, -150, () => mainMenu.SetToAndCheckInternet(6));
+		Bouncy(menuButtons);
+		Btn("PlayButton", menuButtons, 0, 100, () => mainMenu.SetTo(1), () => checkTutorial.CheckTutorial());
+		Btn("ShopButton", menuButtons, 0, 0, () => shopMenu.SetTo(1));
+		Btn("LeaderboardButton", menuButtons, 0, -100, () => mainMenu.SetToAndCheckInternet(6));
 		RectTransform settingPanel = Panel("SettingPanel", canvas, 560, 300);
 		SliceDownV001 sliceDown = settingPanel.gameObject.AddComponent<SliceDownV001>();
 		sliceDown.Mainbutton = Btn("SettingButton", settingPanel, 0, 0, () => sliceDown.TriggerButton()).GetComponent<RectTransform>();
@@ -101,6 +94,13 @@ public static class MainMenuScene
 			Btn("SoundEffectButton", settingPanel, 0, 0, () => setting.TriggerSFX()).GetComponent<RectTransform>() };
 		sliceDown.padder = 10;
 		sliceDown.speed = 4;
+
+		// 1 mode select
+		RectTransform modePanel = Panel("ModePanel", canvas, 300, 0);
+		Bouncy(modePanel);
+		Btn("ClassicButton", modePanel, 0, 100, () => stageSelect.ClassicMode(), () => stageSelect.ToBattle());
+		Btn("EndlessButton", modePanel, 0, 0, () => stageSelect.EndlessMode(), () => stageSelect.ToBattle());
+		Btn("ModeBackButton", modePanel, 0, -100, () => mainMenu.SetTo(0));
 
 		// 2 stage select
 		RectTransform stagePanel = Panel("StagePanel", canvas, -150, 0);
@@ -132,8 +132,6 @@ public static class MainMenuScene
 		stageLibery.lineTutorial = Img("TutorialStageLine", stagePanel, -480, 175);
 		stageLibery.lineColor = new Color[] { Color.white, Color.yellow };
 		stageLibery.colorActive = new Color[] { Color.white, Color.gray };
-		stageLibery.imageActive = new Sprite[] { open };
-		stageLibery.imageClear = clear;
 		RectTransform stageNav = Panel("StageNavPanel", canvas, 560, 0);
 		Btn("NextChapterButton", stageNav, 0, 100, () => stageSelect.PlusSelect());
 		Btn("PreviousChapterButton", stageNav, 0, 0, () => stageSelect.MinusSelect());
@@ -187,11 +185,11 @@ public static class MainMenuScene
 		Button login = Btn("FacebookLoginButton", leaderButtons, 0, 150, () => network.AddQuery("Loginfacebook"));
 		Btn("ShareButton", leaderButtons, 0, 50, () => notice.Share());
 		Btn("InviteButton", leaderButtons, 0, -50, () => notice.Invite());
-		Btn("LeaderboardBackButton", leaderButtons, 0, -150, () => mainMenu.SetTo(1));
+		Btn("LeaderboardBackButton", leaderButtons, 0, -150, () => mainMenu.SetTo(0));
 
 		mainLibery.menuIndexList = new RectTransformList[] {
-			Side(new[] { titleLogo }, new[] { startButton }),
 			Side(new[] { subPanel }, new[] { menuButtons, settingPanel }),
+			Side(new RectTransform[0], new[] { modePanel }),
 			Side(new[] { stagePanel }, new[] { stageNav }),
 			Side(new RectTransform[0], new RectTransform[0]),
 			Side(new RectTransform[0], new[] { endlessPanel }),
@@ -367,6 +365,7 @@ public static class MainMenuScene
 
 	static void Bouncy(RectTransform rect)
 	{
+		rect.gameObject.AddComponent<Image>();
 		Bound bound = rect.gameObject.AddComponent<Bound>();
 		bound.offset = 1.1f;
 		bound.speed = 2;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -29,7 +30,6 @@ public static class Program
 	public static void Start(string dataDir)
 	{
 		UnityHost.Reset();
-		Directory.CreateDirectory(dataDir);
 		UnityHost.DataPath = Path.GetFullPath(dataDir);
 		FB.ProfileId = FbId;
 		FB.ProfileName = FbName;
@@ -56,6 +56,19 @@ public static class Program
 		if (hash >= 0) line = line.Substring(0, hash);
 		string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return !UnityHost.QuitRequested;
+		try
+		{
+			Run(w, line, output);
+		}
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is OverflowException)
+		{
+			output.WriteLine("error: " + line.Trim() + ": " + e.Message);
+		}
+		return w[0] != "quit" && !UnityHost.QuitRequested;
+	}
+
+	static void Run(string[] w, string line, TextWriter output)
+	{
 		switch (w[0])
 		{
 			case "frames":
@@ -64,12 +77,12 @@ public static class Program
 			case "click":
 				string name = line.Trim().Substring(5).Trim();
 				Button button = UnityHost.Objects.Where(go => go.name == name && go.activeInHierarchy)
-					.Select(go => go.GetComponent<Button>()).LastOrDefault(b => b != null && b.enabled);
+					.Select(go => go.GetComponent<Button>()).LastOrDefault(b => b != null && b.enabled && b.interactable);
 				if (button == null) output.WriteLine("error: no active button named " + name);
 				else button.onClick.Invoke();
 				break;
-			case "touch": UnityHost.TouchDown(int.Parse(w[1]), float.Parse(w[2]), float.Parse(w[3])); break;
-			case "move": UnityHost.TouchMove(int.Parse(w[1]), float.Parse(w[2]), float.Parse(w[3])); break;
+			case "touch": UnityHost.TouchDown(int.Parse(w[1]), Num(w[2]), Num(w[3])); break;
+			case "move": UnityHost.TouchMove(int.Parse(w[1]), Num(w[2]), Num(w[3])); break;
 			case "release": UnityHost.TouchUp(int.Parse(w[1])); break;
 			case "key": UnityHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
 			case "texts":
@@ -80,9 +93,13 @@ public static class Program
 				}
 				break;
 			case "scene": UnityHost.LoadScene(int.Parse(w[1])); break;
-			case "quit": return false;
+			case "quit": break;
 			default: output.WriteLine("error: unknown command " + w[0]); break;
 		}
-		return !UnityHost.QuitRequested;
+	}
+
+	static float Num(string s)
+	{
+		return float.Parse(s, CultureInfo.InvariantCulture);
 	}
 }

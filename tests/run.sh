@@ -2,7 +2,7 @@
 # Builds once, then runs every test in a process of its own (the game keeps static state).
 set -u
 cd "$(dirname "$0")/.."
-dotnet build Archers.slnx -v q -nologo || exit 1
+dotnet build Archers.slnx -v q -nologo > /tmp/archers-build.log 2>&1 || { cat /tmp/archers-build.log; exit 1; }
 project=tests/Archers.Tests/Archers.Tests.csproj
 passed=0; failed=0
 for test in $(dotnet test $project --no-build --list-tests -v q | sed -n 's/^    //p' | sed 's/(.*//' | sort -u); do

@@ -347,6 +347,7 @@ public class ArcherParseHTTPRequest : MonoBehaviour {
 						if( bundle_version < androidversion){
 							Debug.Log(string.Format("This is older version!"));
 							oldversion = true;
+							notificationControl.ShowNotification (0);
 							sendResult.Success();
 						}
 						else{
