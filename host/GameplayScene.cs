@@ -72,9 +72,6 @@ public static class GameplayScene
 		stat.delayAttack = 0.3f;
 		stat.swingDmg = 10;
 		stat.height = 1;
-		stat.skill1Id = 1;
-		stat.skill2Id = 2;
-		stat.skill3Id = 3;
 		stat.haveItemID = new int[1];
 		stat.effectPlayer = new[] { GameAssets.Particle, GameAssets.Particle };
 		item.coolDown = new[] { 5f };
@@ -104,6 +101,7 @@ public static class GameplayScene
 		}
 		SpawnControlV001 spawn = spawnObject.AddComponent<SpawnControlV001>();
 		spawn.laneLibery = lanes;
+		spawn.spawnPoint = lanes.spawn;
 		spawn.limitSpawn = 8;
 		spawn.version = SpawnVersion;
 		spawn.monster = Loaded(12, "SetMonster/Monster");
@@ -186,7 +184,6 @@ public static class GameplayScene
 		scenery.terrainMat = new Material { name = "Terrain" };
 		scenery.environmentMat = new Material { name = "Environment" };
 		scenery.mainLight = global::Build.Obj("MainLight", environment.transform).AddComponent<Light>();
-		scenery.pointLight = new[] { global::Build.Obj("PointLight", environment.transform).AddComponent<Light>() };
 		scenery.mainIntensity = new[] { 1f, 1.1f, 0.9f, 0.7f, 1.2f };
 		scenery.landTexture = GameAssets.LandTexture;
 		scenery.useSpotLight = new[] { null, null, GameAssets.SpotLight, null, GameAssets.SpotLight };
@@ -243,6 +240,7 @@ public static class GameplayScene
 		view.statusBreakController = breakControl;
 
 		GameObject pauseUI = UI("PauseUI", canvas, 0, 0);
+		Txt("PauseText", pauseUI.transform, 0, 250, "PAUSE");
 		Btn("ResumeButton", pauseUI.transform, 0, 150, () => director.PauseGame());
 		Btn("MusicButton", pauseUI.transform, -100, 0, () => setting.TriggerMusic());
 		Btn("SoundEffectButton", pauseUI.transform, 100, 0, () => setting.TriggerSFX());
@@ -338,7 +336,6 @@ public static class GameplayScene
 			"HOLD DODGE TO STEP ASIDE.",
 			"TAP THE POTION TO HEAL." };
 		tutorialLibery.icon = Arts("TutorialIcon", 5);
-		tutorialLibery.bg = Arts("TutorialBG", 1);
 		TutorialControllerV002 tutorial = tutorialUI.AddComponent<TutorialControllerV002>();
 		tutorial.descriptionText = Txt("TutorialText", tutorialUI.transform, 0, 100);
 		tutorial.icon = Img("TutorialIcon", tutorialUI.transform, 0, -50);
@@ -416,14 +413,14 @@ public static class GameplayScene
 		return data;
 	}
 
-	// endless: fifty waves through the five chapters' monsters, a big monster every fifth wave, a boss every tenth
+	// endless: fifty waves through the five chapters' monsters, a big monster every fifth wave
 	static SpawnData Endless()
 	{
 		SpawnData data = new SpawnData { WaveData = new WaveDataItem[50] };
 		for (int w = 0; w < 50; w++)
 		{
 			int c = w / 10;
-			data.WaveData[w] = Wave(Mathf.Max(1.2f, 2.5f - 0.03f * w), 4 + w / 3, Mathf.Min(5, 2 + w / 5), c, 40, w % 5 == 4 ? c + 1 : 0, w % 10 == 9 ? Bosses[c * 2 + 1] : 0);
+			data.WaveData[w] = Wave(Mathf.Max(1.2f, 2.5f - 0.03f * w), 4 + w / 3, Mathf.Min(5, 2 + w / 5), c, 40, w % 5 == 4 ? c + 1 : 0, 0);
 		}
 		return data;
 	}

@@ -71,5 +71,8 @@ public class EnemyControllerV001 : MonoBehaviour {
 		director.spawnControl.RemoveFromList(gameObject, enemyStat.inLane);
 		director.spawnControl.CheckInFrontLaneNow();
 		Destroy(gameObject);
+		if (enemyStat.boss) {
+			director.EndGame();
+		}
 	}
 }

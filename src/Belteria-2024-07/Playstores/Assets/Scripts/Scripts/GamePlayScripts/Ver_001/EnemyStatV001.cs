@@ -9,6 +9,7 @@ public class EnemyStatV001 : MonoBehaviour {
 	public int gold;
 	public int exp;
 	public StatusAlimentsData statusAliment;
+	public bool boss;
 	[HideInInspector]
 	public int inLane;
 }
