@@ -20,6 +20,7 @@ public static class Program
 			if (args[i] == "--data") dataDir = args[i + 1];
 			else if (args[i] == "--fb-id") FbId = args[i + 1];
 			else if (args[i] == "--fb-name") FbName = args[i + 1];
+			else if (args[i] == "--internet") ParseStandIn.ParseServer.InternetUp = args[i + 1] != "down";
 		}
 		Start(dataDir);
 		string line;
