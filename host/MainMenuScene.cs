@@ -7,6 +7,7 @@ using UnityEngine.UI;
 public static class MainMenuScene
 {
 	const float Limit = 2000, Speed = 5, Fade = 2;
+	public static NetworkControllerV001.NetworkMode NetworkMode = NetworkControllerV001.NetworkMode.OnlineHalf;
 
 	public static void Build()
 	{
@@ -28,7 +29,7 @@ public static class MainMenuScene
 		offline.playerInfo = player;
 		parse.playerInfo = player;
 		parse.serverURL = ParseStandIn.ParseServer.FunctionsUrl;
-		network.mode = NetworkControllerV001.NetworkMode.OnlineHalf;
+		network.mode = NetworkMode;
 		global::Build.Set(network, "initializationfacebook", true);
 		network.archerParse = parse;
 		network.offlinePlayerInfo = offline;

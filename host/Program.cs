@@ -21,6 +21,7 @@ public static class Program
 			else if (args[i] == "--fb-id") FbId = args[i + 1];
 			else if (args[i] == "--fb-name") FbName = args[i + 1];
 			else if (args[i] == "--internet") ParseStandIn.ParseServer.InternetUp = args[i + 1] != "down";
+			else if (args[i] == "--online") MainMenuScene.NetworkMode = args[i + 1] == "full" ? NetworkControllerV001.NetworkMode.OnlineFull : NetworkControllerV001.NetworkMode.OnlineHalf;
 		}
 		Start(dataDir);
 		string line;
