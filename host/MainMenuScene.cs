@@ -336,7 +336,7 @@ public static class MainMenuScene
 	{
 		GameObject popup = UnityHost.CreatePrefab("PopupObj");
 		popup.AddComponent<RectTransform>();
-		popup.AddComponent<Animator>();
+		popup.AddComponent<Animator>().clipEndEvents["toOut"] = "Destroy";
 		popup.AddComponent<PopupObj>();
 		GameObject frame = PrefabPart("Popup", popup);
 		PrefabPart("Popup_Confirm_Btn", frame).AddComponent<Button>().gameObject.AddComponent<Image>();

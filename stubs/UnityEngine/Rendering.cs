@@ -151,7 +151,13 @@ namespace UnityEngine
 		string state = "";
 		internal readonly List<string> triggers = new List<string>();
 		public void Play(string stateName) => state = stateName;
-		public void SetTrigger(string name) => triggers.Add(name);
+		public readonly Dictionary<string, string> clipEndEvents = new Dictionary<string, string>();	// host-facing: trigger -> the event its clip ends with
+		public void SetTrigger(string name)
+		{
+			triggers.Add(name);
+			if (clipEndEvents.TryGetValue(name, out string message))
+				foreach (Component c in gameObject.components.ToArray()) Engine.Send(c, message);
+		}
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
 	}
 

@@ -165,6 +165,7 @@ public class OnlineTests
 		game.Run("click Popup_Confirm_Btn", "frames 5");
 		Assert.Equal("Product Purchase Failed", game.Text("Popup_Msg"));
 		game.Run("click Popup_Ok_Btn", "frames 5");
+		Assert.Null(game.Text("Popup_Msg"));
 		Assert.Equal(20000, game.SavedInt("PlayerInfo.xml", "gold"));
 
 		UnityPurchasing.StandInPaid = true;
