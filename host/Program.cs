@@ -57,7 +57,7 @@ public static class Program
 		int hash = line.IndexOf('#');
 		if (hash >= 0) line = line.Substring(0, hash);
 		string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-		if (w.Length == 0) return !UnityHost.QuitRequested;
+		if (w.Length == 0) return true;
 		try
 		{
 			Run(w, line, output);
@@ -66,7 +66,7 @@ public static class Program
 		{
 			output.WriteLine("error: " + line.Trim() + ": " + e.Message);
 		}
-		return w[0] != "quit" && !UnityHost.QuitRequested;
+		return w[0] != "quit";
 	}
 
 	static void Run(string[] w, string line, TextWriter output)
@@ -74,7 +74,7 @@ public static class Program
 		switch (w[0])
 		{
 			case "frames":
-				for (int i = int.Parse(w[1]); i > 0 && !UnityHost.QuitRequested; i--) Frame();
+				for (int i = int.Parse(w[1]); i > 0; i--) Frame();
 				break;
 			case "click":
 				string name = line.Trim().Substring(5).Trim();

@@ -7,43 +7,36 @@ using System.Text.Json;
 
 namespace Boomlagoon.JSON
 {
-	public enum JSONValueType { String, Number, Object, Array, Boolean, Null }
+	internal enum JSONValueType { String, Number, Object, Array, Boolean, Null }
 
 	public class JSONValue
 	{
-		public JSONValueType Type { get; private set; }
+		internal JSONValueType Type;
 		public string Str { get; private set; }
 		public double Number { get; private set; }
-		public JSONObject Obj { get; private set; }
-		public JSONArray Array { get; private set; }
-		public bool Boolean { get; private set; }
+		internal JSONObject Obj;
+		internal JSONArray Array;
+		internal bool Boolean;
 
-		public JSONValue(JSONValueType type) { Type = type; }
-		public JSONValue(string str) { Type = JSONValueType.String; Str = str; }
-		public JSONValue(double number) { Type = JSONValueType.Number; Number = number; }
-		public JSONValue(JSONObject obj) { Type = JSONValueType.Object; Obj = obj; }
-		public JSONValue(JSONArray array) { Type = JSONValueType.Array; Array = array; }
-		public JSONValue(bool boolean) { Type = JSONValueType.Boolean; Boolean = boolean; }
+		internal JSONValue(JSONValueType type) { Type = type; }
 
-		public static implicit operator JSONValue(string str) { return new JSONValue(str); }
-		public static implicit operator JSONValue(double number) { return new JSONValue(number); }
-		public static implicit operator JSONValue(JSONObject obj) { return new JSONValue(obj); }
-		public static implicit operator JSONValue(JSONArray array) { return new JSONValue(array); }
-		public static implicit operator JSONValue(bool boolean) { return new JSONValue(boolean); }
+		public static implicit operator JSONValue(string str) { return new JSONValue(JSONValueType.String) { Str = str }; }
+		public static implicit operator JSONValue(double number) { return new JSONValue(JSONValueType.Number) { Number = number }; }
+		public static implicit operator JSONValue(JSONArray array) { return new JSONValue(JSONValueType.Array) { Array = array }; }
 
 		internal static JSONValue From(JsonElement e)
 		{
 			switch (e.ValueKind)
 			{
-				case JsonValueKind.String: return new JSONValue(e.GetString());
-				case JsonValueKind.Number: return new JSONValue(e.GetDouble());
-				case JsonValueKind.True: return new JSONValue(true);
-				case JsonValueKind.False: return new JSONValue(false);
-				case JsonValueKind.Object: return new JSONValue(JSONObject.From(e));
+				case JsonValueKind.String: return e.GetString();
+				case JsonValueKind.Number: return e.GetDouble();
+				case JsonValueKind.True: return new JSONValue(JSONValueType.Boolean) { Boolean = true };
+				case JsonValueKind.False: return new JSONValue(JSONValueType.Boolean) { Boolean = false };
+				case JsonValueKind.Object: return new JSONValue(JSONValueType.Object) { Obj = JSONObject.From(e) };
 				case JsonValueKind.Array:
 					var array = new JSONArray();
 					foreach (var item in e.EnumerateArray()) array.Add(From(item));
-					return new JSONValue(array);
+					return array;
 				default: return new JSONValue(JSONValueType.Null);
 			}
 		}
@@ -67,11 +60,9 @@ namespace Boomlagoon.JSON
 			using (var w = new Utf8JsonWriter(stream)) write(w);
 			return Encoding.UTF8.GetString(stream.ToArray());
 		}
-
-		public override string ToString() { return Text(Write); }
 	}
 
-	public class JSONArray : IEnumerable<JSONValue>
+	public class JSONArray
 	{
 		private readonly List<JSONValue> values = new List<JSONValue>();
 
@@ -87,11 +78,9 @@ namespace Boomlagoon.JSON
 		}
 
 		public override string ToString() { return JSONValue.Text(Write); }
-		public IEnumerator<JSONValue> GetEnumerator() { return values.GetEnumerator(); }
-		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 	}
 
-	public class JSONObject : IEnumerable<KeyValuePair<string, JSONValue>>
+	public class JSONObject : IEnumerable
 	{
 		private readonly Dictionary<string, JSONValue> values = new Dictionary<string, JSONValue>();
 
@@ -142,7 +131,6 @@ namespace Boomlagoon.JSON
 		}
 
 		public override string ToString() { return JSONValue.Text(Write); }
-		public IEnumerator<KeyValuePair<string, JSONValue>> GetEnumerator() { return values.GetEnumerator(); }
-		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+		IEnumerator IEnumerable.GetEnumerator() { return values.GetEnumerator(); }
 	}
 }

@@ -16,14 +16,9 @@ public static class FB
 	public static List<KeyValuePair<string, string>> Friends = new List<KeyValuePair<string, string>>();
 	public static int Shares, Invites;
 
-	public static bool IsInitialized { get; private set; }
 	public static bool IsLoggedIn { get; private set; }
 
-	public static void Init(Action onInitComplete)
-	{
-		IsInitialized = true;
-		onInitComplete();
-	}
+	public static void Init(Action onInitComplete) => onInitComplete();
 
 	public static void LogInWithReadPermissions(IEnumerable<string> permissions, Action<FBResult> callback)
 	{
@@ -34,8 +29,6 @@ public static class FB
 			IsLoggedIn = true;
 		callback(result);
 	}
-
-	public static void LogOut() { IsLoggedIn = false; }
 
 	public static void API(string query, Action<FBResult> callback)
 	{
@@ -70,13 +63,5 @@ public static class FB
 		var result = new FBResult();
 		if (IsLoggedIn) Invites++; else result.Error = "not logged in";
 		callback(result);
-	}
-
-	public static void Reset()
-	{
-		IsInitialized = IsLoggedIn = false;
-		ProfileId = ProfileName = "";
-		Friends = new List<KeyValuePair<string, string>>();
-		Shares = Invites = 0;
 	}
 }

@@ -87,13 +87,12 @@ namespace UnityEngine.Purchasing
 	{
 		public Product purchasedProduct { get; private set; }
 
-		public PurchaseEventArgs(Product product) { purchasedProduct = product; }
+		internal PurchaseEventArgs(Product product) { purchasedProduct = product; }
 	}
 
 	public static class UnityPurchasing
 	{
-		public static string StandInCurrency = "THB";
-		public static Dictionary<string, string> StandInPrices = new Dictionary<string, string> { { "30000coins", "฿30.00" }, { "300000coins", "฿240.00" }, { "600000coins", "฿460.00" } };
+		private static readonly Dictionary<string, string> prices = new Dictionary<string, string> { { "30000coins", "฿30.00" }, { "300000coins", "฿240.00" }, { "600000coins", "฿460.00" } };
 		public static bool StandInPaid = false;
 
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
@@ -101,10 +100,10 @@ namespace UnityEngine.Purchasing
 			var store = new Store(listener);
 			foreach (var id in builder.ids)
 			{
-				bool known = StandInPrices.TryGetValue(id, out var price);
+				bool known = prices.TryGetValue(id, out var price);
 				store.products.all.Add(new Product {
 					definition = new ProductDefinition { id = id, storeSpecificId = id },
-					metadata = new ProductMetadata { isoCurrencyCode = StandInCurrency, localizedPriceString = known ? price : "" },
+					metadata = new ProductMetadata { isoCurrencyCode = "THB", localizedPriceString = known ? price : "" },
 					availableToPurchase = known });
 			}
 			if (store.products.all.Exists(p => p.availableToPurchase))

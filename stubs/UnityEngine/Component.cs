@@ -10,13 +10,11 @@ namespace UnityEngine
 		internal bool awoken, started, on;
 		public GameObject gameObject => go;
 		public Transform transform => go.transform;
-		public string tag { get => go.tag; set => go.tag = value; }
+		public string tag => go.tag;
 		public override string name { get => go.name; set => go.name = value; }
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(System.Type type) => go.GetComponent(type);
-		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+		public T GetComponentInChildren<T>() { var all = go.GetComponentsInChildren<T>(); return all.Length > 0 ? all[0] : default; }
 		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
 	}
 
 	public class Behaviour : Component

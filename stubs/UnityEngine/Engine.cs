@@ -6,9 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal string name;
@@ -19,39 +17,33 @@ namespace UnityEngine
 		internal bool done;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; }
-		public float progress => isDone ? 1 : 0;
-		public bool allowSceneActivation { get; set; } = true;
-	}
+	public class AsyncOperation { }
 
 	internal static class Engine
 	{
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<(Object obj, double due)> destroyQueue = new List<(Object, double)>();
+		internal static readonly List<Object> destroyQueue = new List<Object>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
 		internal static readonly List<GameObject> built = new List<GameObject>();
 		internal static HashSet<long> overlaps = new HashSet<long>();
 		internal static bool building;
 		internal static int pendingScene = -1;
-		internal static AsyncOperation pendingOp;
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
 		internal static void Clear()
 		{
 			foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
 			objects.Clear(); destroyQueue.Clear(); coroutines.Clear(); scenes.Clear(); built.Clear(); overlaps.Clear();
-			building = false; pendingScene = -1; pendingOp = null;
+			building = false; pendingScene = -1;
 		}
 
 		internal static void Register(GameObject go)
@@ -143,22 +135,20 @@ namespace UnityEngine
 				}
 				if (top.Current is IEnumerator inner) { co.stack.Push(inner); continue; }
 				co.wait = top.Current;
-				co.since = Time.frameCount;
-				if (co.wait is WaitForSeconds w) co.until = Time.timeAsDouble + w.seconds;
+				co.since = Time.frames;
+				if (co.wait is WaitForSeconds w) co.until = Time.now + w.seconds;
 				return;
 			}
 		}
 
 		static bool Ready(Coroutine co)
 		{
-			if (Time.frameCount <= co.since) return false;
+			if (Time.frames <= co.since) return false;
 			switch (co.wait)
 			{
-				case WaitForSeconds _: return Time.timeAsDouble >= co.until - 1e-6;
+				case WaitForSeconds _: return Time.now >= co.until - 1e-6;
 				case WaitForEndOfFrame _: return false;
 				case WWW www: www.WaitDone(); return true;
-				case Coroutine other: return other.done;
-				case AsyncOperation op: return op.isDone;
 				default: return true;
 			}
 		}
@@ -205,12 +195,11 @@ namespace UnityEngine
 
 		static void ProcessDestroys()
 		{
-			while (true)
+			while (destroyQueue.Count > 0)
 			{
-				var due = destroyQueue.FindAll(d => d.due <= Time.timeAsDouble + 1e-6);
-				if (due.Count == 0) return;
-				destroyQueue.RemoveAll(d => d.due <= Time.timeAsDouble + 1e-6);
-				foreach (var d in due) DestroyNow(d.obj);
+				var due = destroyQueue.ToArray();
+				destroyQueue.Clear();
+				foreach (var o in due) DestroyNow(o);
 			}
 		}
 
@@ -224,14 +213,13 @@ namespace UnityEngine
 			}
 			foreach (var go in objects.ToArray())
 				if (!go.destroyed && go.transform.parentT == null && !go.kept) DestroyNow(go);
-			destroyQueue.RemoveAll(d => d.obj.destroyed);
+			destroyQueue.RemoveAll(o => o.destroyed);
 			building = true;
 			built.Clear();
 			try { builder(); }
 			finally { building = false; }
 			foreach (var go in built.ToArray()) Refresh(go, false);
 			built.Clear();
-			if (pendingOp != null) { pendingOp.isDone = true; pendingOp = null; }
 		}
 
 		static List<MonoBehaviour> Behaviours()

@@ -1,7 +1,6 @@
 // Stand-in for Unity's GameObject: name, tag, active state, components and the look-ups by tag.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -10,10 +9,8 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool active = true, live, prefab, kept;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; internal set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true, false) { }
 		internal GameObject(string name, bool register, bool rect)
 		{
@@ -37,11 +34,10 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-		public Component AddComponent(Type type)
+		internal Component AddComponent(Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var need in new[] { r.m_Type0, r.m_Type1 })
-					if (need != null && GetComponent(need) == null) AddComponent(need);
+				if (GetComponent(r.type) == null) AddComponent(r.type);
 			if (typeof(Transform).IsAssignableFrom(type))
 			{
 				if (type == typeof(RectTransform) && !(transform is RectTransform)) MakeRect();
@@ -73,27 +69,19 @@ namespace UnityEngine
 			return default;
 		}
 
-		public Component GetComponent(Type type)
+		internal Component GetComponent(Type type)
 		{
 			foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			return null;
 		}
 
-		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			var all = GetComponentsInChildren<T>(includeInactive);
-			return all.Length > 0 ? all[0] : default;
-		}
-
-		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		public T[] GetComponentsInChildren<T>()
 		{
 			var objects = new List<GameObject>();
 			Engine.Collect(this, objects);
 			var list = new List<T>();
 			foreach (var g in objects)
-				if (includeInactive || g.activeInHierarchy)
+				if (g.activeInHierarchy)
 					foreach (var c in g.components) if (c is T t && !c.destroyed) list.Add(t);
 			return list.ToArray();
 		}

@@ -4,20 +4,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public TouchPhase phase { get; set; }
+		public int fingerId { get; internal set; }
+		public Vector2 position { get; internal set; }
+		public TouchPhase phase { get; internal set; }
 	}
 
-	public enum KeyCode
-	{
-		None, Backspace, Tab, Return, Escape, Space, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, UpArrow, DownArrow, RightArrow, LeftArrow
-	}
+	public enum KeyCode { Escape, B, C, D, K, N, P, S, V, X, Z }
 
 	public static class Input
 	{
@@ -60,7 +56,6 @@ namespace UnityEngine
 		public static Touch[] touches => (Touch[])current.Clone();
 		public static Touch GetTouch(int index) => current[index];
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-		public static bool GetKeyDown(string name) =>
-			Enum.TryParse(name.Length == 1 && char.IsDigit(name[0]) ? "Alpha" + name : name, true, out KeyCode k) && down.Contains(k);
+		public static bool GetKeyDown(string name) => Enum.TryParse(name, true, out KeyCode k) && down.Contains(k);
 	}
 }

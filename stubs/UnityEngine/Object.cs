@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal bool destroyed;
 		string objectName = "";
 		public virtual string name { get => objectName; set => objectName = value; }
-		public int GetInstanceID() => id;
 
 		static bool Dead(Object o) => ReferenceEquals(o, null) || o.destroyed;
 		public static bool operator ==(Object a, Object b) => Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b);
@@ -25,20 +24,16 @@ namespace UnityEngine
 		public override int GetHashCode() => id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
-		public static void Destroy(Object obj) => Destroy(obj, 0f);
-		public static void Destroy(Object obj, float t) { if (!Dead(obj)) Engine.destroyQueue.Add((obj, Time.timeAsDouble + t)); }
-		public static void DestroyObject(Object obj) => Destroy(obj, 0f);
-		public static void DestroyObject(Object obj, float t) => Destroy(obj, t);
+		public static void Destroy(Object obj) { if (!Dead(obj)) Engine.destroyQueue.Add(obj); }
+		public static void DestroyObject(Object obj) => Destroy(obj);
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.kept = true;
 		}
 
-		public static Object Instantiate(Object original) => Cloner.Clone(original, null, Quaternion.identity);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, Quaternion.identity);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, position, rotation);
 	}
 
 	internal static class Serial
@@ -151,7 +146,7 @@ namespace UnityEngine
 			Engine.Collect(src, sources);
 			foreach (var s in sources)
 			{
-				var n = new GameObject(s.name, false, s.transform is RectTransform) { tag = s.tag, layer = s.layer };
+				var n = new GameObject(s.name, false, s.transform is RectTransform) { tag = s.tag };
 				n.active = s.active;
 				map[s] = n;
 				map[s.transform] = n.transform;

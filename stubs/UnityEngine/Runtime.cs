@@ -9,37 +9,30 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal const double Step = 1.0 / 30;
-		static double now, unscaledNow;
-		static int frames;
+		const double Step = 1.0 / 30;
+		internal static double now;
+		internal static int frames;
 		public static float timeScale { get; set; } = 1;
 		public static float deltaTime => (float)Step * timeScale;
-		public static float unscaledDeltaTime => (float)Step;
-		public static float time => (float)now;
-		public static double timeAsDouble => now;
-		public static float unscaledTime => (float)unscaledNow;
-		public static float realtimeSinceStartup => (float)unscaledNow;
-		public static int frameCount => frames;
-		internal static void Advance() { now += Step * timeScale; unscaledNow += Step; frames++; }
-		internal static void Reset() { now = unscaledNow = 0; frames = 0; timeScale = 1; }
+		internal static void Advance() { now += Step * timeScale; frames++; }
+		internal static void Reset() { now = 0; frames = 0; timeScale = 1; }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer, tvOS }
+	public enum RuntimePlatform { OSXPlayer, IPhonePlayer, LinuxPlayer, tvOS }
 
 	public static class Application
 	{
 		public static string persistentDataPath { get { Directory.CreateDirectory(UnityHost.DataPath); return UnityHost.DataPath; } }
 		public static string dataPath => persistentDataPath;
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-		public static string version => UnityHost.Version;
+		public static string version => "1.0.8";
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); UnityHost.LastUrl = url; }
-		public static void Quit() => UnityHost.QuitRequested = true;
 		public static void CaptureScreenshot(string filename, int superSize) => File.WriteAllBytes(Path.Combine(persistentDataPath, filename), Texture2D.BlankPng());
 
 		public static AsyncOperation LoadLevelAsync(int index)
 		{
 			Engine.pendingScene = index;
-			return Engine.pendingOp = new AsyncOperation();
+			return new AsyncOperation();
 		}
 	}
 
@@ -58,9 +51,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message == null ? "Null" : message.ToString());
-		public static void LogWarning(object message) => Log(message);
-		public static void LogError(object message) => Log(message);
-		public static void LogException(Exception exception) => Console.WriteLine(exception);
 	}
 
 	public static class Resources
@@ -73,11 +63,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static T Load<T>(string path) where T : Object
-		{
-			Object o = Load(path);
-			return o as T ?? (o is GameObject g && typeof(Component).IsAssignableFrom(typeof(T)) ? (T)(object)g.GetComponent(typeof(T)) : null);
-		}
+		public static T Load<T>(string path) where T : Object => Load(path) as T;
 
 		public static Object[] LoadAll(string path)
 		{
@@ -86,14 +72,12 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
+		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
 	}
 
 	public class TextAsset : Object
 	{
 		public TextAsset(string text) { this.text = text; }
 		public string text { get; }
-		public byte[] bytes => Encoding.UTF8.GetBytes(text);
-		public override string ToString() => text;
 	}
 }

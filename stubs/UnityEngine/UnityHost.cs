@@ -9,9 +9,7 @@ namespace UnityEngine
 	{
 		internal const int Seed = 12345;
 		public static string DataPath { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "save");
-		public static string Version { get; set; } = "1.0.8";
 		public static string LastUrl { get; internal set; }
-		public static bool QuitRequested { get; internal set; }
 
 		public static void RegisterScene(int index, Action builder) => Engine.scenes[index] = builder;
 		public static void RegisterResource(string path, Object asset) => Resources.assets.Add((path, asset));
@@ -32,9 +30,7 @@ namespace UnityEngine
 			Input.Reset();
 			Random.rng = new System.Random(Seed);
 			RenderSettings.Reset();
-			QuitRequested = false;
 			LastUrl = null;
-			Version = "1.0.8";
 		}
 	}
 }

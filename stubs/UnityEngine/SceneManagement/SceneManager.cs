@@ -1,9 +1,5 @@
-// Stand-in for Unity's SceneManager: a load by build index happens at the start of the next frame.
+// Stand-in for Unity's UnityEngine.SceneManagement: the game only names the namespace (`using UnityEngine.SceneManagement;`) and calls nothing in it.
 namespace UnityEngine.SceneManagement
 {
-	public static class SceneManager
-	{
-		public static void LoadScene(int sceneBuildIndex) => Application.LoadLevelAsync(sceneBuildIndex);
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => Application.LoadLevelAsync(sceneBuildIndex);
-	}
+	internal static class SceneManager { }
 }

@@ -27,15 +27,9 @@ namespace UnityEngine.UI
 	}
 
 	[RequireComponent(typeof(RectTransform))]
-	public class Selectable : MonoBehaviour
+	public class Button : MonoBehaviour
 	{
 		public bool interactable { get; set; } = true;
-	}
-
-	public class Button : Selectable
-	{
-		[System.Serializable]
-		public class ButtonClickedEvent : UnityEvent { }
-		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+		public UnityEvent onClick { get; } = new UnityEvent();
 	}
 }
