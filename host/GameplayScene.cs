@@ -1,3 +1,4 @@
+using static Build;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.Events;
@@ -349,9 +350,9 @@ public static class GameplayScene
 		notice.notificationObject = noticeObject;
 		notice.bannerObject = Txt("NotificationBanner", noticeObject.transform, 0, 150);
 		notice.descriptionObject = Txt("NotificationDescription", noticeObject.transform, 0, 0);
-		notice.buttonRightObject = Btn("NotificationRight", noticeObject.transform, 158, -164, null);
+		notice.buttonRightObject = Btn("NotificationRight", noticeObject.transform, 158, -164);
 		notice.buttonTextObject = Txt("NotificationRightText", notice.buttonRightObject.transform, 0, 0);
-		notice.buttonLeftObject = Btn("NotificationLeft", noticeObject.transform, -161, -164, null);
+		notice.buttonLeftObject = Btn("NotificationLeft", noticeObject.transform, -161, -164);
 		notice.buttonBackObject = Btn("NotificationBack", noticeObject.transform, -300, 200, () => notice.Deactive()).gameObject;
 		notice.archerParse = parse;
 		notice.networkController = network;
@@ -473,47 +474,6 @@ public static class GameplayScene
 		Sprite[] sprites = new Sprite[count];
 		for (int i = 0; i < count; i++) sprites[i] = new Sprite { name = name + (i + 1) };
 		return sprites;
-	}
-
-	static RectTransformList Side(RectTransform[] left, RectTransform[] right)
-	{
-		return new RectTransformList { leftSide = left, rightSide = right };
-	}
-
-	// UI elements: local pixels from the middle of their parent (the canvas is the screen's middle)
-	static GameObject UI(string name, Transform parent, float x, float y, bool active = true, float size = 100)
-	{
-		GameObject go = global::Build.Obj(name, parent, active);
-		RectTransform rect = go.AddComponent<RectTransform>();
-		rect.localPosition = new Vector3(x, y, 0);
-		rect.sizeDelta = new Vector2(size, size);
-		return go;
-	}
-
-	static RectTransform Panel(string name, Transform parent, float x, float y)
-	{
-		GameObject go = UI(name, parent, x, y);
-		go.AddComponent<MyRectLocalPosV001>();
-		return go.GetComponent<RectTransform>();
-	}
-
-	static Image Img(string name, Transform parent, float x, float y, float size = 100)
-	{
-		return UI(name, parent, x, y, true, size).AddComponent<Image>();
-	}
-
-	static Text Txt(string name, Transform parent, float x, float y, string text = "")
-	{
-		Text t = UI(name, parent, x, y).AddComponent<Text>();
-		t.text = text;
-		return t;
-	}
-
-	static Button Btn(string name, Transform parent, float x, float y, UnityAction call)
-	{
-		Button button = Img(name, parent, x, y).gameObject.AddComponent<Button>();
-		if (call != null) button.onClick.AddListener(call);
-		return button;
 	}
 
 	static GetTouchV001 Touch(string name, Transform parent, float x, float y, float size, Camera cam)

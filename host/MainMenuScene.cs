@@ -1,3 +1,4 @@
+using static Build;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.Events;
@@ -354,11 +355,6 @@ public static class MainMenuScene
 		return go;
 	}
 
-	static RectTransformList Side(RectTransform[] left, RectTransform[] right)
-	{
-		return new RectTransformList { leftSide = left, rightSide = right };
-	}
-
 	static Sprite Art(string name)
 	{
 		return new Sprite { name = name };
@@ -370,40 +366,5 @@ public static class MainMenuScene
 		Bound bound = rect.gameObject.AddComponent<Bound>();
 		bound.offset = 1.1f;
 		bound.speed = 2;
-	}
-
-	static GameObject UI(string name, Transform parent, float x, float y, bool active = true)
-	{
-		GameObject go = global::Build.Obj(name, parent, active);
-		go.AddComponent<RectTransform>().localPosition = new Vector3(x, y, 0);
-		return go;
-	}
-
-	static RectTransform Panel(string name, Transform parent, float x, float y)
-	{
-		GameObject go = UI(name, parent, x, y);
-		go.AddComponent<MyRectLocalPosV001>();
-		return go.GetComponent<RectTransform>();
-	}
-
-	static Image Img(string name, Transform parent, float x, float y)
-	{
-		return UI(name, parent, x, y).AddComponent<Image>();
-	}
-
-	static Text Txt(string name, Transform parent, float x, float y, string text = "")
-	{
-		Text t = UI(name, parent, x, y).AddComponent<Text>();
-		t.text = text;
-		return t;
-	}
-
-	static Button Btn(string name, Transform parent, float x, float y, params UnityAction[] calls)
-	{
-		GameObject go = UI(name, parent, x, y);
-		go.AddComponent<Image>();
-		Button button = go.AddComponent<Button>();
-		foreach (UnityAction call in calls) button.onClick.AddListener(call);
-		return button;
 	}
 }
