@@ -20,7 +20,7 @@ public static class GameAssets
 		LaneArrow = MakeArrow("LaneArrow");
 		ArrowRain = MakeArrow("ArrowRain");
 
-		// monsters 1-10 (two a chapter; the second freezes or poisons the archer), big monsters 1-5, bosses 1-7
+		// monsters 1-10 (two a chapter; the second freezes or poisons the archer), big monsters 1-5, bosses 1-7 with their items
 		for (int id = 1; id <= 10; id++)
 		{
 			EnemyStatV001 stat = Enemy("SetMonster/Monster", id, 100 + 60 * (id - 1), 8 + 4 * (id - 1), 5 * (id - 1), 40 + 2 * id, 10 + 5 * (id - 1), 20 + 10 * (id - 1), 20);
@@ -28,7 +28,17 @@ public static class GameAssets
 			if (id % 4 == 2) stat.statusAliment = new StatusAlimentsData { statusAliment = StatusAliments.Freeze, statusLongTime = 3 };
 		}
 		for (int id = 1; id <= 5; id++) Enemy("SetBigMonster/BigMonster", id, 400 * id, 20 + 15 * id, 10 * id, 30, 50 * id, 100 * id, 30);
-		for (int id = 1; id <= 7; id++) Enemy("SetBoss/Boss", id, 1000 * id, 30 + 20 * id, 15 * id, 25, 200 * id, 400 * id, 40).boss = true;
+		for (int id = 1; id <= 7; id++)
+		{
+			EnemyStatV001 boss = Enemy("SetBoss/Boss", id, 1000 * id, 30 + 20 * id, 15 * id, 25, 200 * id, 400 * id, 40);
+			boss.boss = true;
+			// the boss's items, as the intro announces them (orb 1, gold 1000), and card n for boss n
+			ItemStatV001 item = boss.gameObject.AddComponent<ItemStatV001>();
+			item.orb = 1;
+			item.gold = 1000;
+			item.cardType = new bool[30];
+			item.cardType[id - 1] = true;
+		}
 
 		for (int c = 1; c <= 5; c++)
 		{

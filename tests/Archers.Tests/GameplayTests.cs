@@ -323,6 +323,26 @@ public class GameplayTests
 	}
 
 	[Fact]
+	public void TheBossGivesItsOrbGoldAndCardWhichAreSavedAndCountedOnTheNextLoad()
+	{
+		Game game = Stage(4, GameMode.Classic, "<exp>0</exp>", "<exp>37500</exp>");
+		Track(game);
+		Result(game);
+		GameStatV001 stat = game.Find<GameStatV001>("Director");
+		Assert.Equal("+1", game.Text("ResultOrb"));
+		Assert.True(stat.obtainedGold >= 1000 + 200);
+		Assert.Equal("+" + stat.obtainedGold, game.Text("ResultGold"));
+		Assert.Equal("CARD 0001", game.Text("CardText1"));
+		Assert.False(game.Active("CardImage2"));
+		Assert.Equal(1, game.SavedInt("PlayerInfo.xml", "orb"));
+		Assert.Matches("<havecard>\\s*<int>1</int>", game.Saved("PlayerInfo.xml"));
+		Game again = new Game(game.Data);
+		again.Run("frames 60");
+		PlayerInfoV001 player = again.Find<PlayerInfoV001>("Director");
+		Assert.Equal(90 + 20 * player.lv + 10, player.hp);
+	}
+
+	[Fact]
 	public void SpawnVersionOneSpawnsOnAllLanesAndEndsItsWave()
 	{
 		GameplayScene.SpawnVersion = SpawnControlV001.UseVersion.Version1;

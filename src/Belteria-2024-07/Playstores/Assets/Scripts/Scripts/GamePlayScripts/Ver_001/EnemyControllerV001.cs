@@ -68,6 +68,16 @@ public class EnemyControllerV001 : MonoBehaviour {
 		GameStatV001 gameStat = director.GetComponent<GameStatV001>();
 		gameStat.obtainedGold += Mathf.FloorToInt(enemyStat.gold * (100 + director.playerInfo.goldrate) / 100);
 		gameStat.obtainedExp += Mathf.FloorToInt(enemyStat.exp * (100 + director.playerInfo.exprate) / 100);
+		ItemStatV001 item = GetComponent<ItemStatV001>();
+		if (item != null) {
+			gameStat.obtainedGold += item.gold;
+			gameStat.obtainedOrb += item.orb;
+			for (int i = 0; i < item.cardType.Length; i++) {
+				if (item.cardType[i]) {
+					gameStat.obtainedCard.Add((i + 1).ToString("D4"));
+				}
+			}
+		}
 		director.spawnControl.RemoveFromList(gameObject, enemyStat.inLane);
 		director.spawnControl.CheckInFrontLaneNow();
 		Destroy(gameObject);
