@@ -273,6 +273,7 @@ public static class MainMenuScene
 		loadScreen.AddComponent<Image>();
 		GameObject networkLoad = UI("NetworkLoadScreen", canvas, 0, 0, false);
 		networkLoad.AddComponent<Image>();
+		Txt("NetworkLoadText", networkLoad.transform, 0, 0, "LOADING...");
 		preview.loadScreen = networkLoad;
 		parse.loadScreen = networkLoad;
 		GameObject internet = UI("InternetNotice", canvas, 0, 0, false);

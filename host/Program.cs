@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
+using ParseStandIn;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,18 +17,22 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		string dataDir = "data";
-		for (int i = 0; i + 1 < args.Length; i++)
+		for (int i = 0; i < args.Length; i++)
 		{
-			if (args[i] == "--data") dataDir = args[i + 1];
-			else if (args[i] == "--fb-id") FbId = args[i + 1];
-			else if (args[i] == "--fb-name") FbName = args[i + 1];
-			else if (args[i] == "--internet") ParseStandIn.ParseServer.InternetUp = args[i + 1] != "down";
-			else if (args[i] == "--online") MainMenuScene.NetworkMode = args[i + 1] == "full" ? NetworkControllerV001.NetworkMode.OnlineFull : NetworkControllerV001.NetworkMode.OnlineHalf;
+			string value = i + 1 < args.Length ? args[i + 1] : "";
+			if (args[i] == "--plane-map") GameplayScene.PlaneMap = true;
+			else if (args[i] == "--data") dataDir = value;
+			else if (args[i] == "--server") ParseServer.StoreFile = Path.GetFullPath(value);
+			else if (args[i] == "--spawn-version") GameplayScene.SpawnVersion = value == "1" ? SpawnControlV001.UseVersion.Version1 : SpawnControlV001.UseVersion.Version2;
+			else if (args[i] == "--fb-id") FbId = value;
+			else if (args[i] == "--fb-name") FbName = value;
+			else if (args[i] == "--internet") ParseServer.InternetUp = value != "down";
+			else if (args[i] == "--online") MainMenuScene.NetworkMode = value == "full" ? NetworkControllerV001.NetworkMode.OnlineFull : NetworkControllerV001.NetworkMode.OnlineHalf;
 		}
 		Start(dataDir);
 		string line;
 		while ((line = Console.In.ReadLine()) != null && Execute(line, Console.Out)) { }
-		ParseStandIn.ParseServer.Stop();
+		ParseServer.Stop();
 	}
 
 	public static void Start(string dataDir)
@@ -35,7 +41,7 @@ public static class Program
 		UnityHost.DataPath = Path.GetFullPath(dataDir);
 		FB.ProfileId = FbId;
 		FB.ProfileName = FbName;
-		ParseStandIn.ParseServer.Start();
+		ParseServer.Start();
 		GameAssets.Register();
 		UnityHost.RegisterScene(0, MainMenuScene.Build);
 		UnityHost.RegisterScene(1, GameplayScene.Build);
@@ -78,7 +84,7 @@ public static class Program
 				break;
 			case "click":
 				string name = line.Trim().Substring(5).Trim();
-				Button button = UnityHost.Objects.Where(go => go.name == name && go.activeInHierarchy)
+				Button button = UnityHost.Objects.Where(go => go.name == name && go.activeInHierarchy && OnScreen(go))
 					.Select(go => go.GetComponent<Button>()).LastOrDefault(b => b != null && b.enabled && b.interactable);
 				if (button == null) output.WriteLine("error: no active button named " + name);
 				else button.onClick.Invoke();
@@ -88,16 +94,35 @@ public static class Program
 			case "release": UnityHost.TouchUp(int.Parse(w[1])); break;
 			case "key": UnityHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
 			case "texts":
-				foreach (GameObject go in UnityHost.Objects.Where(go => go.activeInHierarchy))
+				foreach (GameObject go in UnityHost.Objects.Where(go => go.activeInHierarchy && OnScreen(go)))
 				{
 					Text text = go.GetComponent<Text>();
 					if (text != null && text.enabled) output.WriteLine(go.name + ": " + (text.text ?? "").Replace("\n", "\\n"));
 				}
 				break;
+			case "server":
+				ParseServer.Maintenance = w[1] == "maintenance";
+				if (w[1] == "up" || w[1] == "down") ParseServer.Online = w[1] == "up";
+				else if (w[1] == "maintenance") ParseServer.MaintenanceText = string.Join(" ", w.Skip(2));
+				else if (w[1] == "version") ParseServer.BundleVersion = int.Parse(w[2]);
+				else output.WriteLine("error: unknown server state " + w[1]);
+				break;
+			case "internet": ParseServer.InternetUp = w[1] != "down"; break;
+			case "friend": FB.Friends.Add(new KeyValuePair<string, string>(w[1], string.Join(" ", w.Skip(2)))); break;
 			case "scene": UnityHost.LoadScene(int.Parse(w[1])); break;
 			case "quit": break;
 			default: output.WriteLine("error: unknown command " + w[0]); break;
 		}
+	}
+
+	// on the 1280 x 720 screen: a UI element lies where its canvas, which covers the screen, places it; anything else maps 1:1
+	static bool OnScreen(GameObject go)
+	{
+		Transform root = go.transform;
+		while (root.parent != null) root = root.parent;
+		Vector3 at = go.transform.position;
+		if (root is RectTransform) at = at - root.position + new Vector3(640, 360, 0);
+		return at.x >= 0 && at.x <= 1280 && at.y >= 0 && at.y <= 720;
 	}
 
 	static float Num(string s)

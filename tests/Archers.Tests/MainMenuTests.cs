@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using System.IO;
-using ParseStandIn;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
@@ -28,15 +27,13 @@ public class MainMenuTests
 	[Fact]
 	public void NoServerGivesLostConnectionAndTryAgainLoadsTheGuest()
 	{
-		ParseServer.Online = false;
 		Game game = new Game();
-		game.Run("frames 60");
+		game.Run("server down", "frames 60");
 		Assert.Equal("LOST CONNECTION", game.Text("NotificationBanner"));
 		Assert.Equal("TRY AGAIN", game.Text("NotificationRightText"));
 		Assert.True(game.Active("MenuLoadScreen"));
 		Assert.Equal("", game.Saved("PlayerInfo.xml"));
-		ParseServer.Online = true;
-		game.Run("click NotificationRight", "frames 60");
+		game.Run("server up", "click NotificationRight", "frames 60");
 		Assert.False(game.Active("Notification"));
 		Assert.False(game.Active("MenuLoadScreen"));
 		Assert.Equal(20000, game.SavedInt("PlayerInfo.xml", "gold"));
@@ -45,18 +42,14 @@ public class MainMenuTests
 	[Fact]
 	public void OldVersionAndMaintenanceShowTheirNotices()
 	{
-		ParseServer.BundleVersion = 9;
 		Game game = new Game();
-		game.Run("frames 60");
+		game.Run("server version 9", "frames 60");
 		Assert.Equal("OLDER VERSION", game.Text("NotificationBanner"));
 		Assert.Equal("OK", game.Text("NotificationRightText"));
 		Assert.True(game.Active("NotificationLeft"));
 
-		ParseServer.BundleVersion = 8;
-		ParseServer.Maintenance = true;
-		ParseServer.MaintenanceText = "BACK AT NOON";
 		game = new Game();
-		game.Run("frames 60");
+		game.Run("server version 8", "server maintenance BACK AT NOON", "frames 60");
 		Assert.Equal("SERVER MAINTENANCE", game.Text("NotificationBanner"));
 		Assert.Equal("BACK AT NOON", game.Text("NotificationDescription"));
 		Assert.True(game.Active("MenuLoadScreen"));
@@ -230,14 +223,12 @@ public class MainMenuTests
 	public void AScreenNeedingTheInternetShowsTheNoticeUntilTryAgainFindsIt()
 	{
 		Game game = new Game();
-		ParseServer.InternetUp = false;
-		game.Run("frames 60", "click LeaderboardButton", "frames 30");
+		game.Run("internet down", "frames 60", "click LeaderboardButton", "frames 30");
 		Assert.True(game.Active("InternetNotice"));
 		Assert.Equal(-2000, X(game, "LeaderboardPanel"));
 		game.Run("click TryAgainButton");
 		Assert.True(game.Active("InternetNotice"));
-		ParseServer.InternetUp = true;
-		game.Run("click TryAgainButton", "click LeaderboardButton", "frames 60");
+		game.Run("internet up", "click TryAgainButton", "click LeaderboardButton", "frames 60");
 		Assert.False(game.Active("InternetNotice"));
 		Assert.Equal(-200, X(game, "LeaderboardPanel"));
 		Assert.Equal("PLEASE LOG IN FACEBOOK", game.Text("LeaderboardInfo"));
@@ -259,15 +250,13 @@ public class MainMenuTests
 	[Fact]
 	public void VersionTextAndTheNetworkLoadScreenAfterOneAndAHalfSeconds()
 	{
-		ParseServer.Online = false;
 		Game game = new Game();
-		game.Run("frames 40");
+		game.Run("server down", "frames 40");
 		Assert.Equal("Version 1.0.8", game.Text("VersionText"));
 		Assert.False(game.Active("NetworkLoadScreen"));
 		game.Run("frames 10");
-		Assert.True(game.Active("NetworkLoadScreen"));
-		ParseServer.Online = true;
-		game.Run("click NotificationRight", "frames 60");
+		Assert.Equal("LOADING...", game.Text("NetworkLoadText"));
+		game.Run("server up", "click NotificationRight", "frames 60");
 		Assert.False(game.Active("NetworkLoadScreen"));
 	}
 

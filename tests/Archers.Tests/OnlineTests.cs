@@ -44,13 +44,11 @@ public class OnlineTests
 	[Fact]
 	public void LostServerIsRetriedFiveTimesThenTryAgainGoesOnAndAServerErrorIsAFailure()
 	{
-		ParseStandIn.ParseServer.Online = false;
 		Game game = Full();
-		game.Run("frames 90");
+		game.Run("server down", "frames 90");
 		Assert.Equal("LOST CONNECTION", game.Text("NotificationBanner"));
 		Assert.Equal(5, game.Log.ToString().Split("\n").Count(l => l.Trim() == "Failed"));
-		ParseStandIn.ParseServer.Online = true;
-		game.Run("click NotificationRight", "frames 60");
+		game.Run("server up", "click NotificationRight", "frames 60");
 		Assert.False(game.Active("Notification"));
 		Assert.Equal(20000, game.Find<PlayerInfoV001>("Director").gold);
 
@@ -144,11 +142,7 @@ public class OnlineTests
 		Server("reportleaderboard", "{\"sid\":\"2\",\"sname\":\"Bob\",\"wave\":12,\"time\":90}");
 		Server("reportleaderboard", "{\"sid\":\"3\",\"sname\":\"Cid\",\"wave\":10,\"time\":50}");
 		Server("reportleaderboard", "{\"sid\":\"100001\",\"sname\":\"Player One\",\"wave\":10,\"time\":40}");
-		FB.Friends.Add(new System.Collections.Generic.KeyValuePair<string, string>("1", "Ann"));
-		FB.Friends.Add(new System.Collections.Generic.KeyValuePair<string, string>("2", "Bob"));
-		FB.Friends.Add(new System.Collections.Generic.KeyValuePair<string, string>("3", "Cid"));
-		FB.Friends.Add(new System.Collections.Generic.KeyValuePair<string, string>("4", "Dee"));
-		game.Run("frames 60", "click LeaderboardButton", "frames 30", Login, "frames 150");
+		game.Run("friend 1 Ann", "friend 2 Bob", "friend 3 Cid", "friend 4 Dee", "frames 60", "click LeaderboardButton", "frames 30", Login, "frames 150");
 		string[] rows = UnityHost.Objects.Where(o => o.activeInHierarchy && o.GetComponent<FreindContentV001>() != null).Select(o => string.Join(" ",
 			o.GetComponentsInChildren<Text>().Select(t => t.text))).ToArray();
 		Assert.Equal(new[] { "- Dee - -", "1 Bob 12 90.00", "2 Player One 10 40.00", "3 Ann 10 50.00", "3 Cid 10 50.00" }, rows.OrderBy(r => r));
@@ -191,13 +185,12 @@ public class OnlineTests
 	public void ResultShowsARandomAdFromTheServerAndWithoutOneGoesOnAtOnce()
 	{
 		Game game = new Game();
-		game.Run("frames 60");
-		ParseStandIn.ParseServer.Online = false;
+		game.Run("frames 60", "server down");
 		Play(game, GameMode.Classic, 99);
 		game.Run("click NextButton", "frames 3");
 		Assert.True(game.Active("Loading"));
 
-		ParseStandIn.ParseServer.Online = true;
+		game.Run("server up");
 		Play(game, GameMode.Classic, 0);
 		game.Run("click MainMenuButton", "frames 10");
 		Assert.Equal(0, game.Find<RectTransform>("AdsUI").localPosition.y);
@@ -218,7 +211,7 @@ public class OnlineTests
 		Play(game, GameMode.Endless, 2);
 		int wave = JalnovexFacebookAPI.Instance.userScoreWave;
 		Assert.Equal(game.Find<GamePlayDirectorV001>("Director").GetCurrentWave, wave);
-		game.Run("click MainMenuButton", "frames 10", "click AdsCloseButton", "frames 200");
+		game.Run("click MainMenuButton", "frames 60", "click AdsCloseButton", "frames 200");
 		Assert.Contains("\"wave\":" + wave + ",", Server("getleaderboardscorewithid", "{\"sid\":\"100001\"}"));
 		Assert.True(wave >= 2);
 		Assert.Contains("1 Player One " + wave, string.Join(" ", UnityHost.Objects.Where(o => o.activeInHierarchy && o.GetComponent<Text>() != null && o.name.StartsWith("Friend")).Select(o => o.GetComponent<Text>().text)));
