@@ -1,6 +1,8 @@
 // Stand-in for the Facebook SDK's FB: one local profile (ProfileId/ProfileName) that a login signs in, friends the host fills.
+// As the SDK keeps its login on the device, a later start in the same data folder with the same profile is still logged in.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 public class FBResult
 {
@@ -16,7 +18,10 @@ public static class FB
 	public static List<KeyValuePair<string, string>> Friends = new List<KeyValuePair<string, string>>();
 	public static int Shares, Invites;
 
-	public static bool IsLoggedIn { get; private set; }
+	private static bool loggedIn;
+	private static string Login => Path.Combine(UnityEngine.Application.persistentDataPath, "fb-login.txt");
+
+	public static bool IsLoggedIn => loggedIn || (ProfileId != "" && File.Exists(Login) && File.ReadAllText(Login) == ProfileId);
 
 	public static void Init(Action onInitComplete) => onInitComplete();
 
@@ -26,7 +31,10 @@ public static class FB
 		if (string.IsNullOrEmpty(ProfileId))
 			result.Error = "login failed";
 		else
-			IsLoggedIn = true;
+		{
+			loggedIn = true;
+			File.WriteAllText(Login, ProfileId);
+		}
 		callback(result);
 	}
 
