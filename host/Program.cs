@@ -101,9 +101,16 @@ public static class Program
 				}
 				break;
 			case "server":
-				ParseServer.Maintenance = w[1] == "maintenance";
-				if (w[1] == "up" || w[1] == "down") ParseServer.Online = w[1] == "up";
-				else if (w[1] == "maintenance") ParseServer.MaintenanceText = string.Join(" ", w.Skip(2));
+				if (w[1] == "up" || w[1] == "down")
+				{
+					ParseServer.Online = w[1] == "up";
+					ParseServer.Maintenance = false;
+				}
+				else if (w[1] == "maintenance")
+				{
+					ParseServer.Maintenance = true;
+					ParseServer.MaintenanceText = string.Join(" ", w.Skip(2));
+				}
 				else if (w[1] == "version") ParseServer.BundleVersion = int.Parse(w[2]);
 				else output.WriteLine("error: unknown server state " + w[1]);
 				break;
