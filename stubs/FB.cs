@@ -1,5 +1,5 @@
 // Stand-in for the Facebook SDK's FB: one local profile (ProfileId/ProfileName) that a login signs in, friends the host fills.
-// As the SDK keeps its login on the device, a later start in the same data folder with the same profile is still logged in.
+// As the SDK keeps its login on the device and restores it in Init, a later start in the same data folder with the same profile is logged in.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,12 +18,15 @@ public static class FB
 	public static List<KeyValuePair<string, string>> Friends = new List<KeyValuePair<string, string>>();
 	public static int Shares, Invites;
 
-	private static bool loggedIn;
 	private static string Login => Path.Combine(UnityEngine.Application.persistentDataPath, "fb-login.txt");
 
-	public static bool IsLoggedIn => loggedIn || (ProfileId != "" && File.Exists(Login) && File.ReadAllText(Login) == ProfileId);
+	public static bool IsLoggedIn { get; private set; }
 
-	public static void Init(Action onInitComplete) => onInitComplete();
+	public static void Init(Action onInitComplete)
+	{
+		if (ProfileId != "" && File.Exists(Login) && File.ReadAllText(Login) == ProfileId) IsLoggedIn = true;
+		onInitComplete();
+	}
 
 	public static void LogInWithReadPermissions(IEnumerable<string> permissions, Action<FBResult> callback)
 	{
@@ -32,7 +35,7 @@ public static class FB
 			result.Error = "login failed";
 		else
 		{
-			loggedIn = true;
+			IsLoggedIn = true;
 			File.WriteAllText(Login, ProfileId);
 		}
 		callback(result);
