@@ -302,7 +302,7 @@ public static class GameplayScene
 		Text nextText = Txt("NextText", nextButton.transform, 0, 0, "NEXT");
 		Button againButton = Btn("AgainButton", resultButtons.transform, 0, 0, () => ads.OpenAds(2));
 		Button menuButton = Btn("MainMenuButton", resultButtons.transform, -150, 0, () => ads.OpenAds(0));
-		GameObject cardShow = UI("CardShow", resultUI.transform, 0, -300);
+		GameObject cardShow = UI("CardShow", resultUI.transform, 0, -200);
 		ShowGetItemV001 showGetItem = cardShow.AddComponent<ShowGetItemV001>();
 		showGetItem.gameStat = gameStat;
 		showGetItem.cardPanel = UI("CardPanel", cardShow.transform, 0, 0, false);

@@ -332,7 +332,7 @@ public class GameplayTests
 		Assert.Equal("+1", game.Text("ResultOrb"));
 		Assert.True(stat.obtainedGold >= 1000 + 200);
 		Assert.Equal("+" + stat.obtainedGold, game.Text("ResultGold"));
-		Assert.Equal("CARD 0001", game.Text("CardText1"));
+		Assert.Contains("CardText1: CARD 0001", game.Run("texts"));
 		Assert.False(game.Active("CardImage2"));
 		Assert.Equal(1, game.SavedInt("PlayerInfo.xml", "orb"));
 		Assert.Matches("<havecard>\\s*<int>1</int>", game.Saved("PlayerInfo.xml"));
