@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -32,6 +33,16 @@ public class Game
 	{
 		GameObject go = UnityHost.Objects.LastOrDefault(o => o.name == name && o.activeInHierarchy && o.GetComponent<Text>() != null);
 		return go == null ? null : go.GetComponent<Text>().text;
+	}
+
+	// the result's ad shows once the server has answered, on another thread in real time: frames run until it is on screen, for at most five seconds
+	public void WaitForAd()
+	{
+		for (int i = 0; i < 500 && Find<RectTransform>("AdsUI").localPosition.y != 0; i++)
+		{
+			Run("frames 1");
+			Thread.Sleep(10);
+		}
 	}
 
 	public bool Active(string name)

@@ -125,7 +125,9 @@ public class GameplayTests
 		Assert.Equal(1050 + stat.obtainedExp, game.SavedInt("PlayerInfo.xml", "exp"));
 		Assert.Equal(3, game.SavedInt("PlayerInfo.xml", "orb"));
 		Assert.Equal(1, game.SavedInt("PlayerInfo.xml", "unlockStage"));
-		game.Run("click NextButton", "frames 60", "click AdsCloseButton", "frames 100");
+		game.Run("click NextButton");
+		game.WaitForAd();
+		game.Run("click AdsCloseButton", "frames 100");
 		Assert.Equal("STAGE : 1-2", game.Text("IntroStageText"));
 	}
 
@@ -146,7 +148,9 @@ public class GameplayTests
 		Assert.False(game.Active("NextButton"));
 		Assert.Equal(-1, game.SavedInt("PlayerInfo.xml", "unlockStage"));
 		Assert.Equal(4, game.SavedInt("PlayerInfo.xml", "haveitemid0"));
-		game.Run("click AgainButton", "frames 60", "click AdsCloseButton", "frames 100");
+		game.Run("click AgainButton");
+		game.WaitForAd();
+		game.Run("click AdsCloseButton", "frames 100");
 		Assert.Equal("STAGE : 1-1", game.Text("IntroStageText"));
 	}
 
@@ -286,7 +290,9 @@ public class GameplayTests
 		Result(game);
 		Assert.Equal(0, game.SavedInt("PlayerInfo.xml", "unlockStage"));
 		Assert.False(game.Active("AgainButton"));
-		game.Run("click MainMenuButton", "frames 60", "click AdsCloseButton", "frames 150");
+		game.Run("click MainMenuButton");
+		game.WaitForAd();
+		game.Run("click AdsCloseButton", "frames 150");
 		Assert.Equal("YOUR REWARD 1 BOOK.", game.Text("NotificationDescription"));
 	}
 

@@ -192,7 +192,8 @@ public class OnlineTests
 
 		game.Run("server up");
 		Play(game, GameMode.Classic, 0);
-		game.Run("click MainMenuButton", "frames 10");
+		game.Run("click MainMenuButton");
+		game.WaitForAd();
 		Assert.Equal(0, game.Find<RectTransform>("AdsUI").localPosition.y);
 		Assert.NotNull(game.Find<RawImage>("AdsImage").texture);
 		ArcherParseHTTPRequest parse = game.Find<ArcherParseHTTPRequest>("Director");
@@ -211,7 +212,9 @@ public class OnlineTests
 		Play(game, GameMode.Endless, 2);
 		int wave = JalnovexFacebookAPI.Instance.userScoreWave;
 		Assert.Equal(game.Find<GamePlayDirectorV001>("Director").GetCurrentWave, wave);
-		game.Run("click MainMenuButton", "frames 60", "click AdsCloseButton", "frames 200");
+		game.Run("click MainMenuButton");
+		game.WaitForAd();
+		game.Run("click AdsCloseButton", "frames 200");
 		Assert.Contains("\"wave\":" + wave + ",", Server("getleaderboardscorewithid", "{\"sid\":\"100001\"}"));
 		Assert.True(wave >= 2);
 		Assert.Contains("1 Player One " + wave, string.Join(" ", UnityHost.Objects.Where(o => o.activeInHierarchy && o.GetComponent<Text>() != null && o.name.StartsWith("Friend")).Select(o => o.GetComponent<Text>().text)));
