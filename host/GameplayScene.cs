@@ -443,12 +443,14 @@ public static class GameplayScene
 			boss = new SpawnMonsterItem { monsterID = boss, rate = boss == 0 ? 0 : 100 } };
 	}
 
-	// version 1 data: one wave a stage, all five lanes, the same monsters and bosses
+	// version 1 data: as many waves as version 2, all five lanes, the same monsters and bosses (the boss in the last wave)
 	static SpawnStruct Legacy(int stage)
 	{
 		int c = stage / 10, i = stage % 10;
+		WaveStorageItem[] waves = new WaveStorageItem[2 + i / 3];
+		for (int w = 0; w < waves.Length; w++) waves[w] = new WaveStorageItem { longTimeInWave = 2.5f, monsterInWave = 4 + c + i / 2 };
 		return new SpawnStruct {
-			WaveStorage = new[] { new WaveStorageItem { longTimeInWave = 2.5f, monsterInWave = 4 + c + i / 2 } },
+			WaveStorage = waves,
 			monster = new[] { new SpawnStructMonster { monsterID = c * 2 + 1, rate = 100 }, new SpawnStructMonster { monsterID = c * 2 + 2, rate = 40 } },
 			bossID = i == 4 || i == 9 ? Bosses[c * 2 + i / 9] : -1 };
 	}

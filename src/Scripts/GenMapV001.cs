@@ -128,15 +128,27 @@ public class GenMapV001 : MonoBehaviour {
         if (map1.position.z < -20)
         {
             Destroy(map1.gameObject);
-            var cacheMapGround1 = Instantiate(cacheMapGround[RandomMap()], new Vector3(0, 0, 50f), Quaternion.identity) as GameObject;
+            var cacheMapGround1 = Instantiate(cacheMapGround[RandomMap()], new Vector3(0, 0, map2.position.z + 40f), Quaternion.identity) as GameObject;
             map1 = cacheMapGround1.transform;
+
+            if (map1.GetComponent<EnviromentParentV001>() != null)
+            {
+                map1Parent = map1.GetComponent<EnviromentParentV001>();
+                map1Parent.initialization();
+            }
         }
 
         if (map2.position.z < -20)
         {
             Destroy(map2.gameObject);
-            var cacheMapGround2 = Instantiate(cacheMapGround[RandomMap()], new Vector3(0, 0, 50f), Quaternion.identity) as GameObject;
+            var cacheMapGround2 = Instantiate(cacheMapGround[RandomMap()], new Vector3(0, 0, map1.position.z + 40f), Quaternion.identity) as GameObject;
             map2 = cacheMapGround2.transform;
+
+            if (map2.GetComponent<EnviromentParentV001>() != null)
+            {
+                map2Parent = map2.GetComponent<EnviromentParentV001>();
+                map2Parent.initialization();
+            }
         }
     }
 

@@ -51,13 +51,11 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		readonly Dictionary<int, Texture> textures = new Dictionary<int, Texture>();
 		public Shader shader;
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : Color.white;
 		public void SetColor(string name, Color value) => colors[name] = value;
-		public Texture GetTexture(int nameID) => textures.TryGetValue(nameID, out var t) ? t : null;
-		public void SetTexture(int nameID, Texture value) => textures[nameID] = value;
+		public Texture mainTexture;
 	}
 
 	public static class RenderSettings

@@ -207,6 +207,8 @@ public class GameplayTests
 		Assert.InRange(archer.position.x, 640, 640.4f);
 		Shoot(game);
 		Assert.Equal(1, Arrows());
+		game.Run("touch 0 120 160", "frames 5", "move 0 400 160", "frames 5");
+		Assert.Equal(ArcherState.Dodge, control.GetArcherState);
 	}
 
 	[Fact]
@@ -349,14 +351,16 @@ public class GameplayTests
 	}
 
 	[Fact]
-	public void SpawnVersionOneSpawnsOnAllLanesAndEndsItsWave()
+	public void SpawnVersionOneSpawnsOnAllLanesAndEndsItsWavesWithTheBoss()
 	{
 		GameplayScene.SpawnVersion = SpawnControlV001.UseVersion.Version1;
-		Game game = Stage(1);
+		Game game = Stage(4, GameMode.Classic, "<exp>0</exp>", "<exp>37500</exp>");
 		Dictionary<GameObject, int> seen = Track(game);
-		Assert.Contains(seen.Values, lane => lane != 2);
+		Assert.Contains(seen.Values, v => v % 10 != 2);
+		Assert.Contains(seen, m => m.Key.name == "Boss001(Clone)" && m.Value >= 20);
+		Assert.Equal("FinalWave2", game.Find<Image>("FinalWaveBanner").sprite.name);
 		Result(game);
-		Assert.Equal(2, game.SavedInt("PlayerInfo.xml", "unlockStage"));
+		Assert.Equal(5, game.SavedInt("PlayerInfo.xml", "unlockStage"));
 	}
 
 	[Fact]
@@ -365,7 +369,7 @@ public class GameplayTests
 		Game game = Stage(20);
 		EnvironmentControllerV001 scenery = game.Find<EnvironmentControllerV001>("Environment");
 		Assert.Equal(scenery.colorScene[2], scenery.terrainMat.color);
-		Assert.Equal("Snow", scenery.terrainMat.GetTexture(0).name);
+		Assert.Equal("Snow", scenery.terrainMat.mainTexture.name);
 		Assert.True(game.Active("SpotLight(Clone)"));
 		game.Run("key X", "frames 70");
 		Assert.Equal(scenery.colorScene[1].b, scenery.terrainMat.color.b, 2);
@@ -385,5 +389,9 @@ public class GameplayTests
 		GameplayScene.PlaneMap = true;
 		game.Run("scene 2", "frames 100", "key N", "frames 30");
 		Assert.Equal(55 - 8, game.Find<Transform>("Field3(Clone)").position.z, 1);
+		game.Run("frames 120");
+		Transform[] grounds = UnityHost.Objects.Where(o => o.GetComponent<EnviromentParentV001>() != null).Select(o => o.transform).OrderBy(t => t.position.z).ToArray();
+		Assert.Equal(40, grounds[1].position.z - grounds[0].position.z, 1);
+		Assert.NotEqual(Quaternion.identity, grounds[1].GetComponentInChildren<EnvironmentDoV001>().transform.rotation);
 	}
 }

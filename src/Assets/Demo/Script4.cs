@@ -12,7 +12,7 @@ public class GetTouchV001 : MonoBehaviour {
 
     private float rateColor;
     private bool isTouch;
-    private int indexTouch;
+    private int indexTouch = -1;
     private Vector3 touchPosition;
     private Vector3 centerPosition;
 
@@ -79,7 +79,7 @@ public class GetTouchV001 : MonoBehaviour {
     {
         if (Input.touchCount > 0)
         {
-            if(IndexTouch != 1)
+            if(IndexTouch == -1)
             {
                 for (int i = 0; i < Input.touchCount; i++)
                 {

@@ -71,6 +71,9 @@ public class ArcherParseHTTPRequest : MonoBehaviour {
 	
 	public bool anotherLoad;
 	
+	//Answers wait here for the main thread
+	private System.Collections.Generic.Queue<Action> mainThreadActions = new System.Collections.Generic.Queue<Action>();
+	
 	public static ArcherParseHTTPRequest instance
 	{
         get { return _instance; }
@@ -124,13 +127,30 @@ public class ArcherParseHTTPRequest : MonoBehaviour {
 		timeWorking = 0f;
 	}
 	
+	void Update(){
+		while(true){
+			Action action;
+			lock(mainThreadActions){
+				if(mainThreadActions.Count == 0) break;
+				action = mainThreadActions.Dequeue();
+			}
+			action();
+		}
+	}
+	
+	private Action<bool, string> OnMainThread(Action<bool, string> callback){
+		if(callback == null) return null;
+		return (bool isSuccess, string json) => { lock(mainThreadActions){ mainThreadActions.Enqueue(() => callback(isSuccess, json)); } };
+	}
+	
 	
 	
 	private void RequestFunction(string function, JSONObject data, Action<bool, string> callback){
 		
+		callback = OnMainThread(callback);
 		HttpWebRequest web = (HttpWebRequest)HttpWebRequest.Create(serverURL + function);
 		string sendValue = data.ToString();
-		byte[] bytes = System.Text.Encoding.ASCII.GetBytes (sendValue);
+		byte[] bytes = System.Text.Encoding.UTF8.GetBytes (sendValue);
 		
 		web.ContentType = "application/json";
 		web.ContentLength = bytes.Length;
@@ -141,10 +161,10 @@ public class ArcherParseHTTPRequest : MonoBehaviour {
 		
 		web.Credentials = CredentialCache.DefaultCredentials;
 		web.Timeout = 5000;
-		using (Stream okk = web.GetRequestStream ())
-			okk.Write (bytes, 0, bytes.Length);
 		
 		try{
+			using (Stream okk = web.GetRequestStream ())
+				okk.Write (bytes, 0, bytes.Length);
 			web.BeginGetResponse (
 				result => {
 					try{
@@ -179,9 +199,10 @@ public class ArcherParseHTTPRequest : MonoBehaviour {
 	}
 	
 	private System.Collections.IEnumerator ThisMyRequestFunction(string function, JSONObject data, Action<bool, string> callback){
+		callback = OnMainThread(callback);
 		HttpWebRequest web = (HttpWebRequest)HttpWebRequest.Create(serverURL + function);
 		string sendValue = data.ToString();
-		byte[] bytes = System.Text.Encoding.ASCII.GetBytes (sendValue);
+		byte[] bytes = System.Text.Encoding.UTF8.GetBytes (sendValue);
 		
 		web.ContentType = "application/json";
 		web.ContentLength = bytes.Length;
@@ -191,9 +212,9 @@ public class ArcherParseHTTPRequest : MonoBehaviour {
 		web.Headers.Add("X-Parse-REST-API-Key", parseRestAPIKey);
 		
 		web.Credentials = CredentialCache.DefaultCredentials;
-		using (Stream okk = web.GetRequestStream ())
-			okk.Write (bytes, 0, bytes.Length);
 		try{
+			using (Stream okk = web.GetRequestStream ())
+				okk.Write (bytes, 0, bytes.Length);
 			web.BeginGetResponse (
 				result => {
 					try{

@@ -70,8 +70,8 @@ public class IntroControllerV001 : MonoBehaviour {
 	void SetScreen(bool turn,int index)
 	{
 		if (turn == true) {
-			bool left=false;
-			bool right=false;
+			bool left=mainmenuLibery.menuIndexList [currentIndex].leftSide.Length == 0;
+			bool right=mainmenuLibery.menuIndexList [currentIndex].rightSide.Length == 0;
 			beforeSetTimer += Time.deltaTime;
 			if (beforeSetTimer > beforeSetLongTime) {
 				for (int i = 0; i < mainmenuLibery.menuIndexList [currentIndex].leftSide.Length; i++) {

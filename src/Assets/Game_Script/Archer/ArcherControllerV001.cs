@@ -255,6 +255,7 @@ public class ArcherControllerV001 : MonoBehaviour {
                         Destroy(GetComponent<ArcherViewV001>().showArrayStatus[0]);
 
 
+                        i--;
                         continue;
                     }
                 }
@@ -264,6 +265,7 @@ public class ArcherControllerV001 : MonoBehaviour {
                         data.statusAliment = StatusAliments.None;
                         listStatusAliment.RemoveAt(i);
                         Destroy(GetComponent<ArcherViewV001>().showArrayStatus[1]);
+                        i--;
                         continue;
                     }
                 }

@@ -126,7 +126,7 @@ public class EnvironmentControllerV001 : MonoBehaviour {
 		mainLight.intensity = mainIntensity[check];		
 		
 		Texture2D loadText = Resources.Load("Texture/Ground/" +landTexture[check]) as Texture2D;
-		terrainMat.SetTexture(0,loadText);
+		terrainMat.mainTexture = loadText;
 		Resources.UnloadUnusedAssets();
 		
 		if(useSpotLight[check] == null) 

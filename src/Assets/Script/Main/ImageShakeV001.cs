@@ -29,7 +29,8 @@ public class ImageShakeV001 : MonoBehaviour {
 
 	public void FixShaking()
 	{
-		originPosition = transform.localPosition;
+		if (!shaking)
+			originPosition = transform.localPosition;
 		shakeTimer = 0;
 		shaking = true;
 		finish = false;

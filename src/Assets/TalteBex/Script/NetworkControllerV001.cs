@@ -97,7 +97,7 @@ public class NetworkControllerV001 : MonoBehaviour
                 }
                 else
                 {
-                    result.Success();
+                    result.None();
                     currentTryConnect = 0;
                     if (query.Count > 0)
                         query.RemoveAt(0);
@@ -277,6 +277,8 @@ public class NetworkControllerV001 : MonoBehaviour
             {
                 offlinePlayerInfo.Create();
                 offlinePlayerInfo.Load(result);
+                if (loadActionCallback != null)
+                    loadActionCallback();
             }
             else if (query[0] == "SaveArcherGuest")
             {
@@ -344,8 +346,11 @@ public class NetworkControllerV001 : MonoBehaviour
         if (result.result == Result.Success)
         {
             result.None();
-            Debug.Log("Success : " + query[0]);
-            query.RemoveAt(0);
+            if (query.Count > 0)
+            {
+                Debug.Log("Success : " + query[0]);
+                query.RemoveAt(0);
+            }
             networkState = NetworkState.Finish;
         }
         else if (result.result == Result.Fail)

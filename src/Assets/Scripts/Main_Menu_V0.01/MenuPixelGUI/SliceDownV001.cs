@@ -23,7 +23,7 @@ public class SliceDownV001 : MonoBehaviour {
 		}
 		Mainbutton.rotation = Quaternion.Lerp (off, on, rate);
 		for (int i = 0; i < button.Length; i++) {
-			button[i].localPosition = Vector3.Lerp(originPosition , originPosition + new Vector3(0 , originPosition.y - ((button[i].sizeDelta.y * (i+1)) + padder*(i+1)),0), rate);
+			button[i].localPosition = Vector3.Lerp(originPosition , originPosition + new Vector3(0 , 0 - ((button[i].sizeDelta.y * (i+1)) + padder*(i+1)),0), rate);
 		}
 	}
 	private void SliceDown(){

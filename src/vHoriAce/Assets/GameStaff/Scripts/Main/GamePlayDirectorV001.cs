@@ -663,8 +663,11 @@ public class GamePlayDirectorV001 : MonoBehaviour {
 	}
 	
 	public void GoldX2(){												//กดช 2 เท่า
-		CheckOrb();
+		int lv = playerInfo.lv;
+		playerInfo.gold += gameStat.obtainedGold;
+		playerInfo.exp += gameStat.obtainedExp;
 		playerInfo.RefreshValue();
+		playerInfo.orb += GetOrb(lv,playerInfo.lv);
 		resultGet.PlayEndAnimation();
 		gameStat.obtainedGold = gameStat.obtainedGold*2;
 		gameStat.obtainedExp = gameStat.obtainedExp*2;

@@ -101,6 +101,8 @@ public class SpawnControlV001 : MonoBehaviour
     {
         get
         {
+            if (version == UseVersion.Version1)
+                return spawnBoss && wave == maxWave - 1;
             return (spawnDataPointer[SystemStageV001.subState].WaveData[wave].boss.monsterID != 0);
         }
     }
@@ -132,11 +134,13 @@ public class SpawnControlV001 : MonoBehaviour
                     spawnBoss = false;
                     bossInGame = false;
                     bossPointer = null;
+                    bossInLane = -1;
                 }
                 wave++;
 
                 //Update Monster in Spawn now
-                SetValueMonster(wave);
+                if (version == UseVersion.Version2)
+                    SetValueMonster(wave);
 
                 //Reset currentMonster
                 currentMonsterBorn = 0;
@@ -238,7 +242,7 @@ public class SpawnControlV001 : MonoBehaviour
 
                 int ran = UnityEngine.Random.Range(0, spawnPoint.Length);
                 //Check if boss not my lane, Got To Next One
-                while (ran == bossInLane)
+                while (GetInlane(ran) == bossInLane)
                 {
                     ran = UnityEngine.Random.Range(0, spawnPoint.Length);
                 }
