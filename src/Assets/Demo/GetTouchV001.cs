@@ -83,7 +83,7 @@ public class GetTouchV001 : MonoBehaviour {
             {
                 for (int i = 0; i < Input.touchCount; i++)
                 {
-                    Rect taReact = new Rect(Input.GetTouch(i).position.x - sizeCheck * 0.5f, Input.GetTouch(i).position.y - sizeCheck * 0.5f, sizeCheck, sizeCheck);
+                    Rect touchRect = new Rect(Input.GetTouch(i).position.x - sizeCheck * 0.5f, Input.GetTouch(i).position.y - sizeCheck * 0.5f, sizeCheck, sizeCheck);
 
                     //ขนาดปุ่ม
                     float width = gameObject.GetComponent<RectTransform>().rect.width * gameObject.GetComponent<RectTransform>().localScale.x * ((float)Screen.width / 1280.0f);
@@ -95,7 +95,7 @@ public class GetTouchV001 : MonoBehaviour {
 
                     //กำหนด หนั้า กะ จุด corner สำหรับเช็ค
                     Rect meRect = new Rect(cam.WorldToScreenPoint(gameObject.GetComponent<RectTransform>().position).x - posX, cam.WorldToScreenPoint(gameObject.GetComponent<RectTransform>().position).y - posY, width, height);
-                    if (taReact.Overlaps(meRect))
+                    if (touchRect.Overlaps(meRect))
                     {
                         isTouch = true;
                         indexTouch = Input.GetTouch(i).fingerId;
@@ -137,15 +137,15 @@ public class GetTouchV001 : MonoBehaviour {
         //FadeColor Select Item
         if(isTouch)
         {
-            IsFadeIn(canFade);
+            FadeIn(canFade);
         }
         else if(!isTouch)
         {
-            IsFadeOut(true);
+            FadeOut(true);
         }
     }
 
-    void IsFadeIn(bool can)
+    void FadeIn(bool can)
     {
         if(can)
         {
@@ -157,7 +157,7 @@ public class GetTouchV001 : MonoBehaviour {
         }
     }
 
-    void IsFadeOut(bool can)
+    void FadeOut(bool can)
     {
         if(can)
         {

@@ -29,9 +29,8 @@ public class WeaponLiberyV001 : MonoBehaviour {
         float dz = to.z - from.z;
         float rad = Mathf.Atan2(dx, dz);
         float deg = Mathf.Rad2Deg * rad;
-        float comment_out = deg * 1.0f; //ระยะห่างต่อ 1 หน่วย
-        Quaternion quaternion = Quaternion.Euler(0f, comment_out, 0f);
-        return quaternion;
+        float yaw = deg * 1.0f; //ระยะห่างต่อ 1 หน่วย
+        return Quaternion.Euler(0f, yaw, 0f);
     }
     
     //เพิ่ม Dmg ของลูกศรเต็มหลอด
@@ -167,7 +166,7 @@ public class WeaponLiberyV001 : MonoBehaviour {
             Debug.Log("Skill ID : 2");
             for (int i = 0; i < 5; i++)
             {
-                pos = enemyToPoint.GetToMoveOnLane(i) + new Vector3(0, 0.5f, 0) + FindDeg(enemyToPoint.GetToMoveOnLane(i), laneLibery.spawn[i].transform.position) * new Vector3(0, 0, 1) * 2;
+                pos = enemyToPoint.GetToMoveOnLane(i) + new Vector3(0, 0.5f, 0) + FindDeg(enemyToPoint.GetToMoveOnLane(i), laneLibery.spawn[i].transform.position) * Vector3.forward * 2;
                 GameObject tmpObj;
                 if (playerInfo.skillLevel[2] > 4)
                 {

@@ -75,7 +75,6 @@ public class ArcherControllerV001 : MonoBehaviour {
     }
 
     protected Animator animator;
-    protected ArcherStatV001 acrherStat;
     protected ControlDamageV001 controlDamage;
 
 	// Use this for initialization
@@ -83,7 +82,6 @@ public class ArcherControllerV001 : MonoBehaviour {
         archerState = ArcherState.Idle;
         archerStat = this.gameObject.GetComponent<ArcherStatV001>();
         animator = this.gameObject.GetComponent<Animator>();
-        acrherStat = this.gameObject.GetComponent<ArcherStatV001>();
         controlDamage = GameObject.FindGameObjectWithTag("Director").GetComponent<ControlDamageV001>();
         thisTransform = this.GetComponent<Transform>();
         idlePosition = transform.position;
@@ -104,7 +102,7 @@ public class ArcherControllerV001 : MonoBehaviour {
     }
 
     void Update() {
-        //scipt1 Archer
+        //Archer
         if (archerState == ArcherState.Idle) {
             IdleStateUpdate();
         }
@@ -127,7 +125,7 @@ public class ArcherControllerV001 : MonoBehaviour {
         }
 
         CheckTouch();
-        //Script 2 Controller
+        //Controller
         RotatePositionUpdate();
         RotateController();
         findTarget.CalculatePointerToPlayerLook();
@@ -140,9 +138,9 @@ public class ArcherControllerV001 : MonoBehaviour {
         while (true) {
             StatusAlimentsUpdate();
 
-            if(acrherStat.hp < 1.0f) {
+            if(archerStat.hp < 1.0f) {
                 archerState = ArcherState.Death;
-                acrherStat.hp = 0;
+                archerStat.hp = 0;
                 CleanScreen();
             }
 
@@ -202,7 +200,7 @@ public class ArcherControllerV001 : MonoBehaviour {
             yield return null; 
         }
     }
-    #region Script 1
+    #region Archer
     void IdleStateUpdate() {
         transform.position = Vector3.Lerp(transform.position, idlePosition, 4 * Time.deltaTime);
         currentBreak = 0;
@@ -240,7 +238,7 @@ public class ArcherControllerV001 : MonoBehaviour {
             StatusAlimentsClean();
         }
 
-        if (!(listStatusAliment.Count <= 0)) {
+        if (listStatusAliment.Count > 0) {
 
             for (int i = 0; i < listStatusAliment.Count; i++) {
                 StatusAlimentsData data = listStatusAliment[i];
@@ -313,7 +311,7 @@ public class ArcherControllerV001 : MonoBehaviour {
     }
     #endregion
 
-    #region Script 2
+    #region Controller
 
     //get touch 
     void RotatePositionUpdate() {
@@ -360,8 +358,8 @@ public class ArcherControllerV001 : MonoBehaviour {
             zoomOutTimer = 0.0f;
             offsetTimer += Time.deltaTime;
 
-            Vector3 chec = uiCam.ScreenToWorldPoint(dragPosition);
-            startTouch.transform.position = Vector3.Lerp(startTouch.transform.position, new Vector3(chec.x, chec.y, 0),
+            Vector3 dragWorldPosition = uiCam.ScreenToWorldPoint(dragPosition);
+            startTouch.transform.position = Vector3.Lerp(startTouch.transform.position, new Vector3(dragWorldPosition.x, dragWorldPosition.y, 0),
             Time.deltaTime * 30);
         }
     }
@@ -483,7 +481,7 @@ public class ArcherControllerV001 : MonoBehaviour {
 
         //item
         if (itemTouch.IsTouch && !useItem && archerStat.cooldownItem > itemLibery.GetCoolDownSkill(0) && archerStat.haveItemID[0] > 0) {
-            itemLibery.PlayerUseItem(0, acrherStat);
+            itemLibery.PlayerUseItem(0, archerStat);
             useItem = true;
             archerStat.cooldownItem = 0;
             Debug.Log("UseItem");
@@ -529,12 +527,11 @@ public class ArcherControllerV001 : MonoBehaviour {
             drawAim.DrawAimOne(false, charge, chargeMax, findTarget.target);
             drawAim.DrawAimAll(false, charge, chargeMax, findTarget.InFrontTarget);
 
-            GameObject usedWeapon = origin;
             if (selectSkill == -1) {
-                weaponLibery.Fire(usedWeapon, GetComponent<ArcherStatV001>().ATK, GetComponent<ArcherStatV001>().swingDmg, charge, chargeMax);
+                weaponLibery.Fire(origin, GetComponent<ArcherStatV001>().ATK, GetComponent<ArcherStatV001>().swingDmg, charge, chargeMax);
             }
             else {
-                weaponLibery.UseSkill(usedWeapon, charge, chargeMax, selectSkill, findTarget.GetPointInLane, GetComponent<ArcherStatV001>().ATK, GetComponent<ArcherStatV001>().swingDmg);
+                weaponLibery.UseSkill(origin, charge, chargeMax, selectSkill, findTarget.GetPointInLane, GetComponent<ArcherStatV001>().ATK, GetComponent<ArcherStatV001>().swingDmg);
                 if (selectSkill == 0) {
                     archerStat.cooldownSkill0 = 0;
                 }
@@ -573,8 +570,6 @@ public class ArcherControllerV001 : MonoBehaviour {
                                 backDistance = Vector3.Distance(touch.position, startTouch.transform.position);
                                 check = true;
                                 indexRotateTouch = touch.fingerId;
-
-                                Vector3 chec = uiCam.ScreenToWorldPoint(touch.position);
                                 beginPosition = touch.position;
                                 dragPosition = beginPosition;
                                 ResetPosition();
@@ -608,8 +603,6 @@ public class ArcherControllerV001 : MonoBehaviour {
                         if (touch.fingerId != indexRotateTouch) {
                             check2 = true;
                             indexRotateTouch2 = touch.fingerId;
-
-                            Vector3 chec = uiCam.ScreenToWorldPoint(touch.position);
                             beginPosition2 = touch.position;
                             dragPosition2 = beginPosition2;
                             ResetPosition();
@@ -655,7 +648,6 @@ public class ArcherControllerV001 : MonoBehaviour {
     }
 
     void CleanController() {
-        //script 2
         startTouch.transform.position = touchZone.transform.position;
         beginPosition = touchZone.transform.position;
         dragPosition = touchZone.transform.position;

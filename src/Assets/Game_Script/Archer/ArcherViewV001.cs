@@ -93,7 +93,7 @@ public class ArcherViewV001 : MonoBehaviour {
         foreach (Touch touch in Input.touches) {
             if (touch.phase == TouchPhase.Began) {
                 Vector3 cTouch = cam.ScreenToWorldPoint(touch.position);
-                GameObject tap = (GameObject)Instantiate(tapObject);
+                GameObject tap = Instantiate(tapObject);
                 tap.transform.parent = mainUI.transform;
                 tap.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
                 tap.transform.position = new Vector3(cTouch.x, cTouch.y, 0);

@@ -154,7 +154,7 @@ public class SpawnControlV001 : MonoBehaviour
                     StopCoroutine("SpawnV2");
                 }
             }
-            if (GamePlayDirectorV001.gameResult == 0)
+            if (GamePlayDirectorV001.gameResult == GameResult.None)
             {
                 stop = false;
             }
@@ -575,9 +575,9 @@ public class SpawnControlV001 : MonoBehaviour
             }
         }
     }
-    public void SortEnemyInLane(int num)
+    public void SortEnemyInLane(int lane)
     {
-        laneLibery.lane[num].Sort((GameObject x, GameObject y) => Vector3.Distance(x.transform.position, player.transform.position).CompareTo(Vector3.Distance(y.transform.position, player.transform.position)));
+        laneLibery.lane[lane].Sort((GameObject x, GameObject y) => Vector3.Distance(x.transform.position, player.transform.position).CompareTo(Vector3.Distance(y.transform.position, player.transform.position)));
     }
 
     public void CheckEnemyInFrontLane()

@@ -271,7 +271,7 @@ public class GamePlayDirectorV001 : MonoBehaviour {
 		if(!archerControl.enabled){
 			if(Input.touchCount == 0){
 				archerControl.enabled = true;
-				setController.CantTouch(true);
+				setController.CanTouch(true);
 			}
 		}
 		
@@ -465,7 +465,7 @@ public class GamePlayDirectorV001 : MonoBehaviour {
 	
 	void ShowTutorialUpdate(){
 		archerControl.enabled = false;
-		setController.CantTouch(false);
+		setController.CanTouch(false);
 		Debug.Log("YES");
 		if(Input.touchCount > 0 || Input.GetKeyDown(KeyCode.S)){
 			tutorialUI.GetComponent<TutorialControllerV002>().tutorialInGame.gameObject.SetActive(true);

@@ -21,7 +21,7 @@ public class SetControllerV001 : MonoBehaviour {
 		}
 	}
 
-	public void CantTouch(bool touch)
+	public void CanTouch(bool touch)
 	{
 		for (int i = 0; i < touchControl.Length; i++) {
 			touchControl[i].SetActive(touch);
