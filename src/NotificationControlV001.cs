@@ -95,7 +95,6 @@ public class NotificationControlV001 : MonoBehaviour {
     {
         action = false;
         active = false;
-        active = false;
         if(callback != null)
         {
             callback();
@@ -105,7 +104,6 @@ public class NotificationControlV001 : MonoBehaviour {
     public void Deactive()
     {
         action = false;
-        active = false;
         active = false;
     }
 
@@ -151,7 +149,7 @@ public class NotificationControlV001 : MonoBehaviour {
 			buttonTextObject.text = "OK";
             buttonRightObject.onClick.AddListener(() => ClosePrograme());
             SetTwoButton();
-		}else if(id == 1) // Lost connection
+		}else if(id == NotifyType.MESSAGE_NETWORK_CONNECT_FAIL) // Lost connection
         {
 			bannerObject.text = "LOST CONNECTION";
 			descriptionObject.text = "LOST CONNECTION PLEASE CONNECT INTERNET.";
@@ -239,7 +237,7 @@ public class NotificationControlV001 : MonoBehaviour {
             buttonTextObject.text = "CANCEL";
             buttonRightObject.onClick.AddListener(() => Deactive(delegate (){ return; }));
             SetTwoButton();
-        }else if(id == 11)// Lost connection
+        }else if(id == NotifyType.MESSAGE_NETWORK_CONNECT_FAIL_DATA)// Lost connection
         {
             bannerObject.text = "LOST CONNECTION";
             descriptionObject.text = "LOST CONNECTION PLEASE CONNECT INTERNET.";
@@ -332,13 +330,7 @@ public class NotificationControlV001 : MonoBehaviour {
         actionID = 9;
         try
         {
-            if(callback != null)
-            {
-                actionCallback = callback;
-            }else
-            {
-                actionCallback = null;
-            }
+            actionCallback = callback;
 
             UnityEngine.Debug.Log("Try");
             adsControl.RandomAds(delegate () {
@@ -365,16 +357,10 @@ public class NotificationControlV001 : MonoBehaviour {
 	{
 		action = true;
 		actionID = id;
-		if(closeFade != null && closeFade.Length > 0)
-        {
-			for(int i = 0; i < closeFade.Length; i++)
-            {
-			}
-		}
 	}
 
-    public void SetDescriptionCloseServer(string _string)
+    public void SetDescriptionCloseServer(string description)
     {
-        descriptionCloseServer = _string;
+        descriptionCloseServer = description;
     }
 }

@@ -94,8 +94,7 @@ public class PlayerInfoV001 : MonoBehaviour {
 
 		for (int i = 0; i < haveCard.Length; i++) {
 			if (haveCard [i] > 0) {
-				CardStruct cardStatus = new CardStruct();
-				cardStatus = LoadCardStatus(i);
+				CardStruct cardStatus = LoadCardStatus(i);
 
 				allcardStatus.hp += cardStatus.hp;
 				allcardStatus.atk += cardStatus.atk;

@@ -163,8 +163,8 @@ public class ArcherParseHTTPRequest : MonoBehaviour {
 		web.Timeout = 5000;
 		
 		try{
-			using (Stream okk = web.GetRequestStream ())
-				okk.Write (bytes, 0, bytes.Length);
+			using (Stream requestStream = web.GetRequestStream ())
+				requestStream.Write (bytes, 0, bytes.Length);
 			web.BeginGetResponse (
 				result => {
 					try{
@@ -213,8 +213,8 @@ public class ArcherParseHTTPRequest : MonoBehaviour {
 		
 		web.Credentials = CredentialCache.DefaultCredentials;
 		try{
-			using (Stream okk = web.GetRequestStream ())
-				okk.Write (bytes, 0, bytes.Length);
+			using (Stream requestStream = web.GetRequestStream ())
+				requestStream.Write (bytes, 0, bytes.Length);
 			web.BeginGetResponse (
 				result => {
 					try{
@@ -363,8 +363,7 @@ public class ArcherParseHTTPRequest : MonoBehaviour {
 						notificationControl.ShowNotification (4);
 					}else{
 						//open server
-						int androidversion = 0;
-						androidversion = (int)jsonResult.GetNumber("android");
+						int androidversion = (int)jsonResult.GetNumber("android");
 						if( bundle_version < androidversion){
 							Debug.Log(string.Format("This is older version!"));
 							oldversion = true;
@@ -495,7 +494,7 @@ public class ArcherParseHTTPRequest : MonoBehaviour {
 				JSONObject jsonObject = JSONObject.Parse(json);
 				JSONObject jsonResult = jsonObject != null ? jsonObject.GetObject("result") : null;
 				if(jsonResult != null && jsonResult.GetValue("error") != null){
-					Debug.Log("Load Error : " + jsonResult.GetString("error").ToString() );
+					Debug.Log("Load Error : " + jsonResult.GetString("error") );
 				}
 				sendResult.Fail();
 			}
