@@ -240,8 +240,7 @@ public class GenMapV001 : MonoBehaviour {
 
     private int RandomMap()
     {
-        var rand = Random.Range(0, cacheMapGround.Length);
-        return rand;
+        return Random.Range(0, cacheMapGround.Length);
     }
     #endregion
 }

@@ -89,7 +89,7 @@ public class LeaderBoardControllerV001 : MonoBehaviour
   {
     JalnovexFacebookAPI.Instance.friendDataList.Remove(this.oldme);
   }
-  public void RefreshPanal(bool loadComplete, bool updaterank, ActionCallback callback2 = null)
+  public void RefreshPanal(bool loadComplete, bool updaterank, ActionCallback callback = null)
   {
     this.CleanContent();
     if (FB.IsLoggedIn && loadComplete && !ArcherParseHTTPRequest.instance.GetOldversion)
@@ -128,7 +128,7 @@ public class LeaderBoardControllerV001 : MonoBehaviour
           Debug.Log("Plus3");
           calRank++;
         }
-        GameObject friend = Instantiate(friendPrefab) as GameObject;
+        GameObject friend = Instantiate(friendPrefab);
         friend.transform.SetParent(friendPanal.transform);
         friend.transform.localScale = new Vector3(1, 1, 1);
         friend.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -padding + ((138.2f + padding) * -i), 0);
@@ -162,9 +162,9 @@ public class LeaderBoardControllerV001 : MonoBehaviour
       }
       Debug.Log("Leader Board Refresh!");
 
-      if (callback2 != null)
+      if (callback != null)
       {
-        callback2();
+        callback();
       }
     }
     else

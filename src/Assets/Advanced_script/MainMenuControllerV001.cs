@@ -119,7 +119,7 @@ public class MainMenuControllerV001 : MonoBehaviour {
             notificationControl.ShowNotification(3);
           }
           load++;
-          Debug.Log("Load : " + load + "");
+          Debug.Log("Load : " + load);
         }
       }
       else if (index == 0 || index == 1)

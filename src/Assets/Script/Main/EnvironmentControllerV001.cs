@@ -125,8 +125,7 @@ public class EnvironmentControllerV001 : MonoBehaviour {
 	
 		mainLight.intensity = mainIntensity[check];		
 		
-		Texture2D loadText = Resources.Load("Texture/Ground/" +landTexture[check]) as Texture2D;
-		terrainMat.mainTexture = loadText;
+		terrainMat.mainTexture = Resources.Load("Texture/Ground/" +landTexture[check]) as Texture2D;
 		Resources.UnloadUnusedAssets();
 		
 		if(useSpotLight[check] == null) 
@@ -139,7 +138,7 @@ public class EnvironmentControllerV001 : MonoBehaviour {
 			if(spotLight != null)
 			Destroy(spotLight);
 			
-			spotLight = Instantiate(useSpotLight[check]) as GameObject;
+			spotLight = Instantiate(useSpotLight[check]);
 		}
 		
 		for(int i = 0; i < thisCloud.Length; i++)

@@ -5,8 +5,7 @@ public class ExitTriggerV001 : MonoBehaviour {
 
 	public void TryAgain()
 	{
-		bool checkInternet = CheckInternetV001.Instance.CheckInternet();
-		if(checkInternet)
+		if(CheckInternetV001.Instance.CheckInternet())
 		{
 			gameObject.SetActive(false);
 		}
