@@ -21,7 +21,7 @@ public class PopupManager : MonoBehaviour
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localScale = Vector3.one;
 
-        var popupObj = obj.GetComponent<PopupObj>() ?? null;
+        var popupObj = obj.GetComponent<PopupObj>();
         if (popupObj != null)
         {
             popupObj.Setup(popupType, msg, confirm, cancel, ok);

@@ -3,20 +3,20 @@ using System.Collections;
 
 public class DelayToScene : MonoBehaviour
 {
-    private int stage;
+    private int scene;
     [SerializeField]
     private float delay;
 
 	private void Start ()
 	{
         Time.timeScale = 1;
-        stage = SystemStageV001.nextscene;
-        StartCoroutine(ToStage(stage));
+        scene = SystemStageV001.nextscene;
+        StartCoroutine(ToScene(scene));
 	}
 
-    private IEnumerator ToStage(int _stage)
+    private IEnumerator ToScene(int scene)
     {
         yield return new WaitForSeconds(delay);
-        Application.LoadLevelAsync(_stage);
+        Application.LoadLevelAsync(scene);
     }
 }

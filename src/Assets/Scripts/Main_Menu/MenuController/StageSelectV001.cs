@@ -151,8 +151,7 @@ public class StageSelectV001 : MonoBehaviour
         if (index + (select * 10) <= playerInfo.unlockStage)
         {
             SystemStageV001.gameMode = GameMode.Classic;
-            int stage = select * 10;
-            stage = stage + index;
+            int stage = index + (select * 10);
             mainMenuController.SetTo(3);
             SystemStageV001.subState = stage;
             mainMenuController.SetTo(3);
